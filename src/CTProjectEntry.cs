@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ValueList = System.Collections.Generic.List<object>;
 using System;
-using SceneIndexLvl = SceneThingManager.SceneIndexLvl;
+using SceneIndexLvl = SceneAndIndex;
 public class CTProjectEntry : ProjectEntry
 {
     private static CTProjectEntry _inst;

@@ -1,11 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Leaderboard and social calls do nothing; uploads report false and queries return empty strings.
+/// Leaderboard calls go to the leaderboard stand-in (LeaderboardServer): UploadComplexUserScore
+/// stores the score; GetComplexRankingList's answer comes to GetComplexRankingListCallBack, which
+/// keeps it in rankingListJson for Tools_JsonUtility and raises OnRankinglistCallback; getMyRank
+/// answers the player's own rank. The other calls do nothing; uploads report false, queries return
+/// empty strings.
 /// </summary>
 public class DalnobexAdsMain : MonoBehaviour
 {
     public static DalnobexAdsMain instance;
+    public string rankingListJson;
     void Awake()
     {
         instance = this;
@@ -29,17 +34,19 @@ public class DalnobexAdsMain : MonoBehaviour
 
     public bool UploadComplexUserScore(string username, double score, string scoreweight, string scorestr)
     {
-        return false;
+        return LeaderboardServer.Submit(username, score, scorestr);
     }
     public string GetComplexRankingList()
     {
+        GetComplexRankingListCallBack(LeaderboardServer.RankingList());
         return string.Empty;
 
     }
     // 获取排行榜列表返回
     public void GetComplexRankingListCallBack(string msg)
     {
-        Debug.LogError("Complex排行榜列表" + msg);
+        rankingListJson = msg;
+        Common_Callback.instance.OnRankinglistCallback?.Invoke();
     }
     public void ShowComplexRankingList()
     {
@@ -49,7 +56,7 @@ public class DalnobexAdsMain : MonoBehaviour
     }
     public string getMyRank()
     {
-        return string.Empty;
+        return LeaderboardServer.OwnRank();
     }
 
     public void GetMyRank(string msg)

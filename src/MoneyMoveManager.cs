@@ -39,7 +39,7 @@ public class MoneyMoveManager : MonoBehaviour {
 
     public void Play(SLongMoneyManager.MoneyType mType, bool _appearTogether = false) {
         appearTogether = _appearTogether;
-        if (mType == SLongMoneyManager.MoneyType.Coin) {
+        if (mType == SLongMoneyManager.MoneyType.Money1) {
             PlayCoin();
         } else if (mType == SLongMoneyManager.MoneyType.Diamond) {
             PlayDiamond();

@@ -66,7 +66,7 @@ public class Page_Award : Page_AwardAutoProduce
                         if (!string.IsNullOrEmpty(money))
                         {
                             // ismoney true means gold, false means diamonds.
-                            GetMoneyWindow.inst.SetDataAndShow(money, ismoney ? SLongMoneyManager.MoneyType.Gold : SLongMoneyManager.MoneyType.Diamond);
+                            GetMoneyWindow.inst.SetDataAndShow(money, ismoney ? SLongMoneyManager.MoneyType.Money1 : SLongMoneyManager.MoneyType.Diamond);
                         }
                     }
                 });
@@ -82,7 +82,7 @@ public class Page_Award : Page_AwardAutoProduce
                 {
                     if (!string.IsNullOrEmpty(money))
                     {
-                        GetMoneyWindow.inst.SetDataAndShow(money, ismoney ? SLongMoneyManager.MoneyType.Gold : SLongMoneyManager.MoneyType.Diamond);
+                        GetMoneyWindow.inst.SetDataAndShow(money, ismoney ? SLongMoneyManager.MoneyType.Money1 : SLongMoneyManager.MoneyType.Diamond);
                     }
                 }
             });
@@ -97,7 +97,7 @@ public class Page_Award : Page_AwardAutoProduce
                 {
                     if (!string.IsNullOrEmpty(money))
                     {
-                        GetMoneyWindow.inst.SetDataAndShow(money, ismoney ? SLongMoneyManager.MoneyType.Gold : SLongMoneyManager.MoneyType.Diamond);
+                        GetMoneyWindow.inst.SetDataAndShow(money, ismoney ? SLongMoneyManager.MoneyType.Money1 : SLongMoneyManager.MoneyType.Diamond);
                     }
                 }
             });
@@ -188,7 +188,7 @@ public class Page_Award : Page_AwardAutoProduce
                 {
                     if (!string.IsNullOrEmpty(money))
                     {
-                        GetMoneyWindow.inst.SetDataAndShow(money, ismoney ? SLongMoneyManager.MoneyType.Gold : SLongMoneyManager.MoneyType.Diamond);
+                        GetMoneyWindow.inst.SetDataAndShow(money, ismoney ? SLongMoneyManager.MoneyType.Money1 : SLongMoneyManager.MoneyType.Diamond);
                     }
                 }
             });

@@ -137,7 +137,7 @@ public class PlayerInfo : SingerObject<PlayerInfo>
 		{
 			// Only positive money changes are summed, so maxMoney holds total money earned, not
 			// the peak balance.
-			if (mt == SLongMoneyManager.MoneyType.Money && mv[0] != mul)
+			if (mt == SLongMoneyManager.MoneyType.Money1 && mv[0] != mul)
 			{
 				maxMoney = SLongNumberCalculator.add(maxMoney, mv);
 			}

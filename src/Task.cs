@@ -5,6 +5,7 @@ using UnityEngine;
 [Serializable]
 public class Task
 {
+    public enum TaskType { KillBoss = 22 }//boss任务类型，不计入合成等级任务
     public int id;
     /// <summary>
     /// Task category id used to look up the row in TaskClassify.

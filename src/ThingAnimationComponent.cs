@@ -197,7 +197,7 @@ public class ThingAnimationComponent : MonoBehaviour
         }
         UtilsEvent.Excute(OnComplectedEvent, this, en.Animation.Name);
     }
-    public void Play(string aniName, bool isLoop)
+    public void Play(string aniName, bool isLoop = false)
     {
         if (IsUseTempSp)
         {
