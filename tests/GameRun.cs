@@ -9,7 +9,26 @@ using Xunit;
 /// </summary>
 public sealed class GameRun : IDisposable
 {
+    /// <summary>The first-entry tutorial played through: two pets bought and opened, merged, and sent to battle.</summary>
+    public static readonly string[] FinishGuide =
+    {
+        "wait 5", "click TalkWindow/bg", "wait 3",
+        "click GameWindow/btns/Container/btn_qBuy/btn_qBuy", "wait 1", "click GameWindow/scene/actor/0", "wait 2",
+        "click GameWindow/btns/Container/btn_qBuy/btn_qBuy", "wait 1", "click GameWindow/scene/actor/1", "wait 2",
+        "click TalkWindow/bg", "wait 3", "drag GameWindow/scene/actor/0 GameWindow/scene/actor/1", "wait 4",
+        "click Page_NewRole/GameObject/Close", "wait 2", "click TalkWindow/bg", "wait 3",
+        "drag GameWindow/scene/actor/1 GameWindow/scene/platform/pos/0", "wait 2", "click TalkWindow/bg", "wait 3",
+    };
+
     public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    /// <summary>A start that plays the tutorial through, then the given commands.</summary>
+    public string PlayAfterGuide(params string[] commands)
+    {
+        var all = new System.Collections.Generic.List<string>(FinishGuide);
+        all.AddRange(commands);
+        return Play(all.ToArray());
+    }
 
     public string Play(params string[] commands)
     {
