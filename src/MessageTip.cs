@@ -29,7 +29,6 @@ public class MessageTip : MessageTipAutoProduce
 
     private Action callBack;
     private float cd;
-    private bool showing;
 
     /// <summary>
     /// A message asked for while one shows replaces it; the replaced message counts as ended, so its
@@ -37,7 +36,7 @@ public class MessageTip : MessageTipAutoProduce
     /// </summary>
     public void Show(string txt, string bgSpriteName, Action _callBack)
     {
-        if (showing)
+        if (isShowing)
         {
             end(false);
         }
@@ -45,13 +44,13 @@ public class MessageTip : MessageTipAutoProduce
         SetText(content, txt);
         callBack = _callBack;
         cd = 0;
-        showing = true;
+        isShowing = true;
         UtilsGameObject.SetActive(gameObject, true);
     }
 
     private void Update()
     {
-        if (!showing)
+        if (!isShowing)
         {
             return;
         }
@@ -64,7 +63,7 @@ public class MessageTip : MessageTipAutoProduce
 
     private void end(bool hide)
     {
-        showing = false;
+        isShowing = false;
         if (hide)
         {
             UtilsGameObject.SetActive(gameObject, false);
