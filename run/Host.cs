@@ -128,7 +128,7 @@ public class Host
         return t;
     }
 
-    /// <summary>Each showing window, top last, with its active labels' texts and sprites' names by path.</summary>
+    /// <summary>Each showing window, top last, with its active labels' texts, sprites' names and bars' values by path.</summary>
     void Look()
     {
         Window top = SingerObject<WindowManager>.inst.topWindow;
@@ -157,6 +157,10 @@ public class Host
                 else if (widget is UISprite sp && !string.IsNullOrEmpty(sp.spriteName))
                 {
                     output.WriteLine("  " + path + " [" + sp.spriteName + "]");
+                }
+                else if (widget is UIProgressBar bar)
+                {
+                    output.WriteLine("  " + path + " = " + bar.value.ToString("0.00", CultureInfo.InvariantCulture));
                 }
             }
         }

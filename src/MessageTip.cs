@@ -46,6 +46,7 @@ public class MessageTip : MessageTipAutoProduce
         callBack = _callBack;
         cd = 0;
         showing = true;
+        isShowing = true;
         UtilsGameObject.SetActive(gameObject, true);
     }
 
@@ -65,6 +66,7 @@ public class MessageTip : MessageTipAutoProduce
     private void end(bool hide)
     {
         showing = false;
+        isShowing = false;
         if (hide)
         {
             UtilsGameObject.SetActive(gameObject, false);
