@@ -128,7 +128,10 @@ public class Host
         return t;
     }
 
-    /// <summary>Each showing window, top last, with its active labels' texts and sprites' names by path.</summary>
+    /// <summary>
+    /// Each showing window (on the window stack, or shown on its own like the message layer's),
+    /// top last, with its active labels' texts and sprites' names by path.
+    /// </summary>
     void Look()
     {
         Window top = SingerObject<WindowManager>.inst.topWindow;
@@ -137,7 +140,7 @@ public class Host
         {
             foreach (Window w in root.GetComponentsInChildren<Window>())
             {
-                if (w.isShowing)
+                if (w.isShowing || w.gameObject.activeInHierarchy)
                 {
                     shown.Add(w);
                 }

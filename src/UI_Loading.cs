@@ -75,12 +75,13 @@ public class UI_Loading : UI_LoadingAutoProduce
         }
     }
     /// <summary>
-    /// Hiding both panels stops Update's timers, but the window itself is not hidden here.
+    /// Hiding both panels stops Update's timers, and the window hides with them.
     /// </summary>
     public override void DoPauseKey()
     {
         Loading.gameObject.SetActive(false);
         Notices.gameObject.SetActive(false);
+        Hide();
     }
 
     public enum LoadingStage

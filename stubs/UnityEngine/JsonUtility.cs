@@ -82,8 +82,9 @@ namespace UnityEngine
 
     /// <summary>
     /// Reads a view file: an object whose keys are node paths under the prefab. A node's value
-    /// may give "localPosition" ([x, y]) and, by component type name, values for that
-    /// component's fields: numbers, or node paths for a list of Transforms or components.
+    /// may give "localPosition" ([x, y]), "active" (false for a node the prefab kept off) and, by
+    /// component type name, values for that component's fields: numbers, a node path for one node
+    /// or component, or node paths for a list of Transforms or components.
     /// </summary>
     static class ViewFile
     {
@@ -102,6 +103,11 @@ namespace UnityEngine
                             t.localPosition = new Vector3(p[0].GetSingle(), p[1].GetSingle(), 0);
                             continue;
                         }
+                        if (prop.Name == "active")
+                        {
+                            t.gameObject.SetActive(prop.Value.GetBoolean());
+                            continue;
+                        }
                         Component c = t.gameObject.GetComponent(FindType(prop.Name));
                         foreach (var fv in prop.Value.EnumerateObject())
                         {
@@ -111,18 +117,28 @@ namespace UnityEngine
                                 f.SetValue(c, Convert.ChangeType(fv.Value.GetDouble(), f.FieldType, CultureInfo.InvariantCulture));
                                 continue;
                             }
+                            if (fv.Value.ValueKind == JsonValueKind.String)
+                            {
+                                f.SetValue(c, Node(root.transform.Find(fv.Value.GetString()), f.FieldType));
+                                continue;
+                            }
                             Type et = f.FieldType.GetGenericArguments()[0];
                             var list = (IList)Activator.CreateInstance(f.FieldType);
                             foreach (var path in fv.Value.EnumerateArray())
                             {
                                 Transform item = root.transform.Find(path.GetString());
-                                list.Add(et == typeof(Transform) ? item : item.gameObject.GetComponent(et));
+                                list.Add(Node(item, et));
                             }
                             f.SetValue(c, list);
                         }
                     }
                 }
             }
+        }
+
+        static object Node(Transform t, Type type)
+        {
+            return type == typeof(Transform) ? t : type == typeof(GameObject) ? t.gameObject : (object)t.gameObject.GetComponent(type);
         }
 
         static Type FindType(string name)
