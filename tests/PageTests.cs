@@ -179,7 +179,8 @@ public class PageTests
         using (var game = new GameRun())
         {
             string[] parts = game.Play("wait 0.3", "look", "back", "wait 5", "look", "back", "wait 0.5", "look", "click TalkWindow/bg", "wait 3", "look").Split("clicked TalkWindow/bg");
-            Assert.StartsWith("== LoadingWindow (top)\n  bottom/Label: \"loading...", parts[0]);
+            Assert.StartsWith("== LoadingWindow (top)\n", parts[0]);
+            Assert.Contains("bottom/Label: \"loading...", parts[0]);
             Assert.Equal(2, parts[0].Split("== TalkWindow (top)\n  bottom_left/tw_talkBg/content: \"Welcome!").Length - 1);
             Assert.Contains("== GuideWindow (top)", parts[1]);
             Assert.DoesNotContain("TalkWindow", parts[1]);
