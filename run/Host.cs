@@ -128,7 +128,7 @@ public class Host
         return t;
     }
 
-    /// <summary>Each showing window, top last, with its active labels' texts and sprites' names by path.</summary>
+    /// <summary>Each showing window (and the small message tip while it shows, which is off the window stack), top last, with its active labels' texts and sprites' names by path.</summary>
     void Look()
     {
         Window top = SingerObject<WindowManager>.inst.topWindow;
@@ -137,7 +137,7 @@ public class Host
         {
             foreach (Window w in root.GetComponentsInChildren<Window>())
             {
-                if (w.isShowing)
+                if (w.isShowing || w is MessageTip && w.gameObject.activeInHierarchy)
                 {
                     shown.Add(w);
                 }

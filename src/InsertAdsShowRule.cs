@@ -56,5 +56,6 @@ public class InsertAdsShowRule {
     }
 
     private void showAds() {
+        Ads_Manager.instance.ShowInterstitial();
     }
 }

@@ -28,8 +28,8 @@ public class StartTests
             string look = game.Play("wait 5", "look");
             Assert.Contains("lab_money1: \"900\"", look);
             Assert.Contains("scene/actor/0/unDrag/lvl/labLvl: \"1\"", look);
-            Assert.Contains("== TalkWindow (top)", look);
-            Assert.Contains("Welcome!", look);
+            // The guide goes on at the second purchase (the step's breakBack).
+            Assert.Contains("== GuideWindow (top)", look);
         }
     }
 }
