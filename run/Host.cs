@@ -82,6 +82,8 @@ public class Host
                 Look();
                 break;
             case "quit":
+                // A phone game goes to the background before it is closed.
+                EngineLoop.Pause(true);
                 EngineLoop.Quit();
                 quit = true;
                 break;
@@ -128,7 +130,7 @@ public class Host
         return t;
     }
 
-    /// <summary>Each showing window, top last, with its active labels' texts and sprites' names by path.</summary>
+    /// <summary>Each showing window and message, top last, with its active labels' texts and sprites' names by path.</summary>
     void Look()
     {
         Window top = SingerObject<WindowManager>.inst.topWindow;
@@ -137,7 +139,8 @@ public class Host
         {
             foreach (Window w in root.GetComponentsInChildren<Window>())
             {
-                if (w.isShowing)
+                // Messages (tips, boost notices) show on the Message layer without the window stack.
+                if (w.isShowing || w.gameObject.activeInHierarchy && w.transform.parent != null && w.transform.parent.name == "Message")
                 {
                     shown.Add(w);
                 }

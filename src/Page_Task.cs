@@ -100,7 +100,7 @@ public class Page_Task : Page_TaskAutoProduce
         // The texts may be formats of the target count {0} and the level {1}.
         SetText(it.GetCustomObj<UILabel>("desc"), tc == null ? string.Empty : string.Format(SingerObject<LanguageManager>.inst.GetTxt(tc.desc), t.value, t.value2));
         SetText(it.GetCustomObj<UILabel>("desc2"), tc == null ? string.Empty : string.Format(SingerObject<LanguageManager>.inst.GetTxt(tc.desc2), t.value, t.value2));
-        SetSprite(it.GetCustomObj<UISprite>("type"), GetMoneyIcon((SLongMoneyManager.MoneyType)t.rewardId));
+        SetSprite(it.GetCustomObj<UISprite>("type"), GetMoneyIcon((SLongMoneyManager.MoneyType)(t.rewardId - 20000)));
         SetText(it.GetCustomObj<UILabel>("award"), "x" + t.rewardCount);
         // Progress stops at the target, e.g. 5 kills of 3 read 3/3.
         int cur = Mathf.Min(tm.GetTypeValue(t.type), t.value);

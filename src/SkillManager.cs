@@ -50,9 +50,9 @@ public class SkillManager
         Skill tmp = GetSkill(st);
 		if (tmp != null)
 		{
-            // Test builds upgrade for free; otherwise the money is spent first, and a failed
-            // payment blocks the upgrade.
-            if(CTProjectEntry.inst.IsTest || SingerObject<SLongMoneyManager>.inst.UseMoney(tmp.GetUpLvlMoneyValue(), (SLongMoneyManager.MoneyType)tmp.GetUpLvlMoneyType()))
+            // Test builds upgrade for free; otherwise too little money blocks the upgrade (the
+            // caller spends it).
+            if(CTProjectEntry.inst.IsTest || SingerObject<SLongMoneyManager>.inst.IsEnoughMoney(tmp.GetUpLvlMoneyValue(), (SLongMoneyManager.MoneyType)tmp.GetUpLvlMoneyType()))
 			{
                 // The uplvl argument is not used, so each call raises the level by one.
                 tmp.Upgrade();

@@ -83,7 +83,7 @@ namespace UnityEngine
     /// <summary>
     /// Reads a view file: an object whose keys are node paths under the prefab. A node's value
     /// may give "localPosition" ([x, y]) and, by component type name, values for that
-    /// component's fields: numbers, or node paths for a list of Transforms or components.
+    /// component's fields: numbers, or node paths for a Transform or component or a list of them.
     /// </summary>
     static class ViewFile
     {
@@ -109,6 +109,12 @@ namespace UnityEngine
                             if (fv.Value.ValueKind == JsonValueKind.Number)
                             {
                                 f.SetValue(c, Convert.ChangeType(fv.Value.GetDouble(), f.FieldType, CultureInfo.InvariantCulture));
+                                continue;
+                            }
+                            if (fv.Value.ValueKind == JsonValueKind.String)
+                            {
+                                Transform one = root.transform.Find(fv.Value.GetString());
+                                f.SetValue(c, f.FieldType == typeof(Transform) ? one : (object)one.gameObject.GetComponent(f.FieldType));
                                 continue;
                             }
                             Type et = f.FieldType.GetGenericArguments()[0];
