@@ -82,6 +82,8 @@ public class Host
                 Look();
                 break;
             case "quit":
+                // A phone game goes to the background before it is closed.
+                EngineLoop.Pause(true);
                 EngineLoop.Quit();
                 quit = true;
                 break;
