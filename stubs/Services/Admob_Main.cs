@@ -1,6 +1,7 @@
 // Stand-in for the AdMob ad network (rewarded video and interstitial): a requested ad is ready at
 // once; a shown rewarded video finishes on the next frame and hands its reward to the game through
-// Common_Callback.OnCallback; a shown interstitial closes on the next frame.
+// Common_Callback.OnCallback; a shown interstitial closes on the next frame. After either closes the
+// next one is requested, so an ad is ready again.
 using UnityEngine;
 
 public class Admob_Main : MonoBehaviour
@@ -56,6 +57,8 @@ public class Admob_Main : MonoBehaviour
         {
             videoShownFrame = -1;
             Debug.Log("AdMob: rewarded video finished");
+            // As the network's wrapper does when a video closes, the next one is requested at once.
+            RequestRewardBasedVideo();
             // The reward goes to the game through its ad-reward hook.
             Common_Callback game = Common_Callback.instance;
             if (game != null && game.OnCallback != null)
@@ -71,6 +74,7 @@ public class Admob_Main : MonoBehaviour
         {
             interstitialShownFrame = -1;
             Debug.Log("AdMob: interstitial closed");
+            RequestInterstitial();
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Vungle ad network (rewarded video on its third placement): a requested
 // placement is ready at once; a played video finishes on the next frame and hands its reward to
-// the game through Common_Callback.OnCallback.
+// the game through Common_Callback.OnCallback, and the placement is loaded again.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -39,6 +39,8 @@ public class Vungle_Main : MonoBehaviour
         {
             playedFrame = -1;
             Debug.Log("Vungle: video finished");
+            // The placement is loaded again for the next video, as the network does after a play.
+            onLoadPlacement3();
             // The reward goes to the game through its ad-reward hook.
             Common_Callback game = Common_Callback.instance;
             if (game != null && game.OnCallback != null)
