@@ -1,6 +1,8 @@
 // Stand-in for the in-app purchase store: every purchase answers unpaid and grants nothing; only a
 // test's own call (setting answersPaid) makes it answer paid, and then pack 0..5 reaches
-// Page_Diamonds.BuyCallBack and pack 6 (the VIP subscription) Page_Vip.BuyCallBack.
+// Page_Diamonds.BuyCallBack and pack 6 (the VIP subscription) Page_Vip.BuyCallBack. The store
+// answers a second after the purchase, with the purchase spinner (Purchase_Loading) showing.
+using System.Collections;
 using UnityEngine;
 
 public class IAPManager
@@ -16,10 +18,18 @@ public class IAPManager
 
     public void OnBuyCoins(int pack)
     {
+        Purchase_Loading.inst.Show();
+        SingerMonoObject<ThreadAsynManager>.inst.StartCoroutine(answer(pack));
+    }
+
+    IEnumerator answer(int pack)
+    {
+        yield return new WaitForSeconds(1f);
+        Purchase_Loading.inst.Hide();
         if (!answersPaid)
         {
             Debug.Log("Store: purchase of pack " + pack + " answered unpaid; nothing granted");
-            return;
+            yield break;
         }
         Debug.Log("Store: purchase of pack " + pack + " answered paid");
         if (pack == VipPack)
