@@ -346,8 +346,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled { get { return live; } }
-
         internal void Wake()
         {
             if (!awoken)
