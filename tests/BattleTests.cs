@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -12,18 +11,12 @@ public class BattleTests
 {
     const string Tap = "click GameWindow/scene/platform/enemyZone/canClicker";
 
-    /// <summary>Each look's text, from its GameWindow block to the next one.</summary>
-    static string[] Looks(string output)
-    {
-        return output.Split("== GameWindow").Skip(1).ToArray();
-    }
-
     [Fact]
     public void WonBossBattlePaysThroughVictoryAndMovesTheLevelOn()
     {
         using (var game = new GameRun())
         {
-            string[] l = Looks(game.PlayAfterGuide("look", "wait 1.5", "look", Tap, "look", "wait 3", "look", "wait 3", "look",
+            string[] l = GameRun.Looks(game.PlayAfterGuide("look", "wait 1.5", "look", Tap, "look", "wait 3", "look", "wait 3", "look",
                 "wait 20", "look", "wait 6", "look", Tap, Tap, "look", "click GameWindow/btns/Container/btn_skill", "wait 2", "look"));
             Assert.Contains("enemy/battleSp [monster_101]", l[0]);
             Assert.Contains("enemyZone/bossHp = 1.00", l[0]);
@@ -60,7 +53,7 @@ public class BattleTests
         using (var game = new GameRun())
         {
             // The pet is called home once the boss is on, so nothing hits it.
-            string[] l = Looks(game.PlayAfterGuide("wait 4", "click GameWindow/scene/actor/1", "wait 58", "look", "wait 3", "look",
+            string[] l = GameRun.Looks(game.PlayAfterGuide("wait 4", "click GameWindow/scene/actor/1", "wait 58", "look", "wait 3", "look",
                 "click Page_Defeat/GameObject/Drop", "wait 2", "look"));
             Assert.Contains("enemy/battleSp [monster_201]", l[0]);
             Assert.Contains("enemyZone/bossHp2 = 1.00", l[0]);
@@ -78,7 +71,7 @@ public class BattleTests
     {
         using (var game = new GameRun())
         {
-            string[] l = Looks(game.PlayAfterGuide("click GameWindow/btns/Container/btn_buff", "wait 2",
+            string[] l = GameRun.Looks(game.PlayAfterGuide("click GameWindow/btns/Container/btn_buff", "wait 2",
                 "click Page_Buff/GameObject/IncomeWindow/Buff1/Diamond", "click Page_Buff/GameObject/BG/Close", "wait 2", "look",
                 "wait 6", "look", Tap, "look", Tap, "look", "wait 300", "look"));
             Assert.Contains("lab_money2: \"40\"", l[0]);
@@ -96,17 +89,13 @@ public class BattleTests
     [Fact]
     public void EachItemDraggedOnThePlatformTakesASlotUntilItIsFull()
     {
-        // Slot 0 holds the tutorial's pet; nine bought pets fill slots 1 to 9, then the rest are refused.
-        var commands = new List<string> { "wait 40" };
-        commands.AddRange(Enumerable.Repeat(new[] { "click GameWindow/btns/Container/btn_qBuy/btn_qBuy", "wait 0.5" }, 9).SelectMany(c => c));
-        commands.Add("wait 10");
-        foreach (int i in new[] { 0, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11 })
-        {
-            commands.AddRange(new[] { "drag GameWindow/scene/actor/" + i + " GameWindow/scene/platform/pos/0", "look" });
-        }
         using (var game = new GameRun())
         {
-            string[] l = Looks(game.PlayAfterGuide(commands.ToArray()));
+            // Slot 0 holds the tutorial's pet (cell 1); level 5 opens all twelve cells: of eleven more pets, nine fill slots 1 to 9, two are refused.
+            game.PlayAfterGuide();
+            game.Edit(0, "IdleMerge_MaxThingLvlKey", "[5]", "IdleMerge_SceneThing_0_0", "[1,2,1,1,1,1,1,1,1,1,1,1]");
+            string[] l = GameRun.Looks(game.Play(new[] { 0, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11 }.SelectMany(i => new[] { "drag GameWindow/scene/actor/" + i + " GameWindow/scene/platform/pos/0", "look" })
+                .Prepend("wait 3").ToArray()));
             Assert.Equal(new[] { 8, 7, 6, 5, 4, 3, 2, 1, 0, 0, 0 }, l.Select(b => Regex.Matches(b, @"platform/battle/\d/battleSp \[role_0\]").Count));
             Assert.Equal(new[] { 9, 10 }, Enumerable.Range(0, l.Length).Where(k => l[k].Contains("bg/content: \"The battlefield is full!\"")));
         }

@@ -42,6 +42,7 @@ public class CoreTests
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-money-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        PlayerPrefs.Reload(); // not the in-process game's save, when it ran first
         var money = new SLongMoneyManager();
         money.Init();
         money.AddMoney("12345678901234567890", SLongMoneyManager.MoneyType.Diamond);

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
 using Xunit;
 
 /// <summary>
@@ -19,6 +21,9 @@ public sealed class GameRun : IDisposable
         "click Page_NewRole/GameObject/Close", "wait 2", "click TalkWindow/bg", "wait 3",
         "drag GameWindow/scene/actor/1 GameWindow/scene/platform/pos/0", "wait 2", "click TalkWindow/bg", "wait 3",
     };
+
+    /// <summary>Each look's text, from its GameWindow block to the next one.</summary>
+    public static string[] Looks(string output) => output.Split("== GameWindow").Skip(1).ToArray();
 
     public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
@@ -53,6 +58,21 @@ public sealed class GameRun : IDisposable
             Assert.DoesNotContain("Exception", err.Result);
             return output;
         }
+    }
+
+    /// <summary>Sets keys in the save between runs, as if the game had been closed secondsAgo seconds back.</summary>
+    public void Edit(int secondsAgo, params string[] keyValues)
+    {
+        string file = Path.Combine(SaveDir, "PlayerPrefs.json");
+        JsonObject prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+        long then = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - secondsAgo;
+        prefs["IdleMerge_offLineTimes"] = "{\"0\":" + then + "}";
+        prefs["_curOffLineTime"] = then.ToString();
+        for (int i = 0; i < keyValues.Length; i += 2)
+        {
+            prefs[keyValues[i]] = keyValues[i + 1];
+        }
+        File.WriteAllText(file, prefs.ToJsonString());
     }
 
     public void Dispose()

@@ -1,4 +1,3 @@
-using System;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -7,12 +6,6 @@ public class GridTests
 {
     const string Buy = "click GameWindow/btns/Container/btn_qBuy/btn_qBuy";
     const string Cell = "GameWindow/scene/actor/";
-
-    /// <summary>Each `look` of the output, from its GameWindow line on.</summary>
-    static string[] Looks(string output)
-    {
-        return output.Substring(output.IndexOf("== GameWindow")).Split("== GameWindow", StringSplitOptions.RemoveEmptyEntries);
-    }
 
     static int Label(string look, string name)
     {
@@ -25,7 +18,7 @@ public class GridTests
         using (var game = new GameRun())
         {
             // The pet goes home first, so no income moves the coins.
-            string[] looks = Looks(game.PlayAfterGuide("click " + Cell + "1", "wait 2", "look", Buy, "wait 1.5", "look", "wait 8", "look",
+            string[] looks = GameRun.Looks(game.PlayAfterGuide("click " + Cell + "1", "wait 2", "look", Buy, "wait 1.5", "look", "wait 8", "look",
                 Buy, "wait 0.3", Buy, "wait 0.3", Buy, "wait 0.3", Buy, "wait 0.3", Buy, "wait 1.5", "look", Buy, "wait 1.5", "look"));
             Assert.Equal(Label(looks[0], "lab_money1") - Label(looks[0], "txt_qBuy"), Label(looks[1], "lab_money1"));
             Assert.Contains("actor/0/tempSp [role_-2]", looks[1]);
@@ -43,7 +36,7 @@ public class GridTests
     {
         using (var game = new GameRun())
         {
-            string[] looks = Looks(game.PlayAfterGuide(Buy, "wait 0.3", Buy, "wait 0.3", Buy, "wait 0.3", Buy, "wait 10",
+            string[] looks = GameRun.Looks(game.PlayAfterGuide(Buy, "wait 0.3", Buy, "wait 0.3", Buy, "wait 0.3", Buy, "wait 10",
                 // Onto the pet in battle: refused, the item slides back to its cell, where the next merge finds it.
                 "drag " + Cell + "0 " + Cell + "1", "wait 1", "drag " + Cell + "2 " + Cell + "0", "wait 3",
                 "drag " + Cell + "3 " + Cell + "4", "wait 3", "look", "drag " + Cell + "0 " + Cell + "4", "wait 3", "look",
@@ -65,7 +58,7 @@ public class GridTests
     {
         using (var game = new GameRun())
         {
-            string[] looks = Looks(game.PlayAfterGuide("look", Buy, "wait 10", "drag " + Cell + "0 GameWindow/scene/platform/pos/1", "wait 1", "look", "wait 5", "look"));
+            string[] looks = GameRun.Looks(game.PlayAfterGuide("look", Buy, "wait 10", "drag " + Cell + "0 GameWindow/scene/platform/pos/1", "wait 1", "look", "wait 5", "look"));
             Assert.Contains("lab_moneyPerS: \"10\"", looks[0]);
             Assert.Contains("lab_moneyPerS: \"15\"", looks[1]);
             // Pets earn per attack, so allow one second's worth either way.
@@ -78,7 +71,7 @@ public class GridTests
     {
         using (var game = new GameRun())
         {
-            string[] looks = Looks(game.PlayAfterGuide(Buy, "wait 0.3", Buy, "wait 0.3", Buy, "wait 0.3", "click " + Cell + "1", "wait 10", "look",
+            string[] looks = GameRun.Looks(game.PlayAfterGuide(Buy, "wait 0.3", Buy, "wait 0.3", Buy, "wait 0.3", "click " + Cell + "1", "wait 10", "look",
                 "drag " + Cell + "3 GameWindow/trashCan", "wait 1.5", "look", "drag " + Cell + "0 " + Cell + "1", "wait 1", "look",
                 // A drop on no cell slides the item back to its cell, where the next merge finds it.
                 "drag " + Cell + "1 GameWindow/scene", "wait 1", "drag " + Cell + "2 " + Cell + "1", "wait 3", "look"));

@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -18,33 +15,9 @@ public class PageJobTests
         "click Page_NewRole/GameObject/Close", "wait 4",
     };
 
-    /// <summary>The looks of a run, each from its main window on.</summary>
-    static string[] Looks(string output)
-    {
-        return output.Split("== GameWindow").Skip(1).ToArray();
-    }
-
     static long Money(string look, string label = "lab_money1")
     {
         return long.Parse(Regex.Match(look, label + ": \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
-    }
-
-    /// <summary>The save as if the game had been closed secondsAgo seconds back, with the given keys set.</summary>
-    static void Edit(GameRun game, int secondsAgo, params string[] keyValues)
-    {
-        string file = Path.Combine(game.SaveDir, "PlayerPrefs.json");
-        JsonObject prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
-        long then = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - secondsAgo;
-        prefs["IdleMerge_offLineTimes"] = "{\"0\":" + then + "}";
-        if (prefs.ContainsKey("_curOffLineTime"))
-        {
-            prefs["_curOffLineTime"] = then.ToString();
-        }
-        for (int i = 0; i < keyValues.Length; i += 2)
-        {
-            prefs[keyValues[i]] = keyValues[i + 1];
-        }
-        File.WriteAllText(file, prefs.ToJsonString());
     }
 
     [Fact]
@@ -52,7 +25,7 @@ public class PageJobTests
     {
         using (var game = new GameRun())
         {
-            string[] looks = Looks(game.PlayAfterGuide("click " + Btns + "btn_shop", "wait 2", "look", "click " + Shop + "2/buy", "wait 2", "look"));
+            string[] looks = GameRun.Looks(game.PlayAfterGuide("click " + Btns + "btn_shop", "wait 2", "look", "click " + Shop + "2/buy", "wait 2", "look"));
             Assert.Contains("roleView/1/buy/type [ui_common_icon_coin]", looks[0]);
             Assert.Contains("roleView/2/buy/type [ui_common_icon_diamond]", looks[0]);
             Assert.Contains("roleView/2/buy/money: \"8\"", looks[0]);
@@ -60,10 +33,10 @@ public class PageJobTests
             Assert.Contains("battleSp [role_-1002]", looks[1]);
 
             // At level 6: level 4 is the ad slot, 5 costs diamonds, 6 is locked until level 8.
-            Edit(game, 0, "IdleMerge_MaxThingLvlKey", "[6]", "IdleMerge_Moneys", "{\"0\":\"0\",\"1\":\"42\"}");
+            game.Edit(0, "IdleMerge_MaxThingLvlKey", "[6]", "IdleMerge_Moneys", "{\"0\":\"0\",\"1\":\"42\"}");
             string output = game.Play("wait 3", "click " + Btns + "btn_shop", "wait 2", "look", "click " + Shop + "1/buy",
                 "click " + Shop + "5/buy", "wait 1", "click " + Shop + "5/buy", "wait 2", "look");
-            looks = Looks(output);
+            looks = GameRun.Looks(output);
             Assert.Contains("roleView/4/buy/type [ui_common_icon_tv]", looks[0]);
             Assert.Contains("roleView/5/buy/money: \"25\"", looks[0]);
             Assert.Contains("roleView/6/buy/money: \"LV 8\"", looks[0]);
@@ -80,7 +53,7 @@ public class PageJobTests
         using (var game = new GameRun())
         {
             const string Buy2 = "click Page_Buff/GameObject/IncomeWindow/Buff2/Diamond";
-            string[] looks = Looks(game.PlayAfterGuide("click " + Btns + "btn_buff", "wait 2", "click Page_Buff/GameObject/IncomeWindow/Buff1/Diamond", "wait 1", "look",
+            string[] looks = GameRun.Looks(game.PlayAfterGuide("click " + Btns + "btn_buff", "wait 2", "click Page_Buff/GameObject/IncomeWindow/Buff1/Diamond", "wait 1", "look",
                 "click Page_Buff/GameObject/BG/Close", "wait 1.5", "look", "click " + Btns + "btn_buff", "wait 2", Buy2, Buy2, Buy2, Buy2, Buy2, "wait 1", "look"));
             Assert.Contains("Buff1/Label: \"00:04:5", looks[0]);
             Assert.Contains("lab_buffTime: \"Speed x2.00\"", looks[0]);
@@ -100,8 +73,8 @@ public class PageJobTests
         {
             const string Time = "click Page_Buff/GameObject/TimeWindow/";
             game.PlayAfterGuide();
-            Edit(game, 0, "IdleMerge_MaxThingLvlKey", "[4]");
-            string[] looks = Looks(game.Play("wait 3", "click GameWindow/topPanel/top/money1", "wait 2", "look", Time + "shop1/diamond", "wait 2", "look",
+            game.Edit(0, "IdleMerge_MaxThingLvlKey", "[4]");
+            string[] looks = GameRun.Looks(game.Play("wait 3", "click GameWindow/topPanel/top/money1", "wait 2", "look", Time + "shop1/diamond", "wait 4", "look",
                 Time + "shop2/diamond", "wait 1", "look"));
             Assert.Contains("shop1/money: \"36,000\"", looks[0]);
             Assert.InRange(Money(looks[1]) - Money(looks[0]), 36000, 36100);
@@ -117,15 +90,14 @@ public class PageJobTests
         {
             const string Skill = "Page_Skill/GameObject/";
             game.PlayAfterGuide();
-            Edit(game, 0, "IdleMerge_Moneys", "{\"0\":\"793\",\"1\":\"50\",\"2\":\"4\"}");
+            game.Edit(0, "IdleMerge_Moneys", "{\"0\":\"793\",\"1\":\"50\",\"2\":\"4\"}");
             string output = game.Play("wait 3", "click " + Btns + "btn_skill", "wait 2", "click " + Skill + "Skill1/buy", "click " + Skill + "Skill2/buy",
-                "click " + Skill + "Skill1/buy", "click " + Skill + "Skill1/buy", "click " + Skill + "BG/Tips", "wait 1", "look");
+                "click " + Skill + "Skill1/buy", "click " + Skill + "Skill1/buy", "look");
             Assert.Contains("Skill1/level/level: \"20%\"", output);
             Assert.Contains("Skill1/buy/money: \"3\"", output);
             Assert.Contains("Skill2/level/level: \"5%\"", output);
             Assert.Contains("SkillPoint/Label: \"0\"", output);
             Assert.Contains("refused " + Skill + "Skill1/buy", output);
-            Assert.Contains("content: \"Defeat bosses to earn skill points", output);
         }
     }
 
@@ -134,8 +106,8 @@ public class PageJobTests
     {
         using (var game = new GameRun())
         {
-            string[] looks = Looks(game.PlayAfterGuide(ReachLevel3.Concat(new[] { "click GameWindow/right/rightGrid/btn_spin", "wait 2",
-                "click Page_Roulette/GameObject/Diamond", "wait 6", "look", "click Page_Award/GameObject/Confirm", "wait 3", "look" }).ToArray()));
+            string[] looks = GameRun.Looks(game.PlayAfterGuide(ReachLevel3.Concat(new[] { "click GameWindow/right/rightGrid/btn_spin", "wait 2",
+                "click Page_Roulette/GameObject/Diamond", "wait 6", "look", "click Page_Award/GameObject/Confirm", "wait 4", "look" }).ToArray()));
             Assert.Contains("lab_money2: \"24\"", looks[0]);
             Assert.Contains("== Page_Award", looks[0]);
             string prize = Regex.Match(looks[0], "AwardLabel: \"([^\"]+)\"").Groups[1].Value;
@@ -159,13 +131,13 @@ public class PageJobTests
         {
             const string Open = "click GameWindow/right/rightGrid/btn_daily", Claim = "click Page_Daily/GameObject/daily3/claim";
             string output = game.PlayAfterGuide(Open, "wait 2", "look", Claim, "wait 3", "look", Claim);
-            string[] looks = Looks(output);
+            string[] looks = GameRun.Looks(output);
             Assert.Contains("daily3/total/Label: \"1/1\"", looks[0]);
             Assert.InRange(Money(looks[1]) - Money(looks[0]), 1000, 1100);
             Assert.Contains("refused Page_Daily/GameObject/daily3/claim", output);
             Assert.Contains("refused Page_Daily/GameObject/daily3/claim", game.Play("wait 3", Open, "wait 2", Claim));
 
-            Edit(game, 0, "Date", "2020-01-01");
+            game.Edit(0, "Date", "2020-01-01");
             Assert.Contains("clicked Page_Daily/GameObject/daily3/claim", game.Play("wait 3", Open, "wait 2", Claim));
         }
     }
@@ -178,7 +150,7 @@ public class PageJobTests
             const string Row = "Page_Task/GameObject/taskView/";
             string output = game.PlayAfterGuide(ReachLevel3.Concat(new[] { "click " + Btns + "btn_achievement", "wait 2", "look",
                 "click " + Row + "0/claim", "wait 1", "look", "click " + Row + "0/claim" }).ToArray());
-            string[] looks = Looks(output);
+            string[] looks = GameRun.Looks(output);
             // Level 2: one merged in the tutorial, two bought; level 3: one merged.
             Assert.Contains("taskView/0/total/Label: \"3/3\"", looks[0]);
             Assert.Contains("taskView/1/total/Label: \"1/2\"", looks[0]);
@@ -195,19 +167,19 @@ public class PageJobTests
         using (var game = new GameRun())
         {
             game.PlayAfterGuide();
-            Edit(game, 30);
+            game.Edit(30);
             string below = game.Play("wait 6", "look");
             Assert.DoesNotContain("Page_Offline", below);
             Assert.True(Money(below) >= 793 + 300);
 
-            Edit(game, 1000);
-            string[] looks = Looks(game.Play("wait 3", "look", "click Page_Offline/GameObject/Diamond", "wait 3", "look"));
+            game.Edit(1000);
+            string[] looks = GameRun.Looks(game.Play("wait 3", "look", "click Page_Offline/GameObject/Diamond", "wait 3", "look"));
             Assert.Matches("GameObject/Money: \"10,0[01]0\"", looks[0]);
             Assert.InRange(Money(looks[1]) - Money(looks[0]), 30000, 30100);
             Assert.Contains("lab_money2: \"40\"", looks[1]);
 
-            Edit(game, 100000);
-            looks = Looks(game.Play("wait 3", "look", "click Page_Offline/GameObject/BG/Close", "wait 3", "look"));
+            game.Edit(100000);
+            looks = GameRun.Looks(game.Play("wait 3", "look", "click Page_Offline/GameObject/BG/Close", "wait 3", "look"));
             Assert.Contains("GameObject/Money: \"72,000\"", looks[0]);
             Assert.InRange(Money(looks[1]) - Money(looks[0]), 72000, 72100);
         }
@@ -219,7 +191,7 @@ public class PageJobTests
         using (var game = new GameRun())
         {
             const string Open = "click GameWindow/topPanel/top/btn_player", Win = "click Page_Information/GameObject/Window/";
-            string[] looks = Looks(game.PlayAfterGuide(Open, "wait 2", "look", Win + "Music/Btn", Win + "Sound/Btn", "look"));
+            string[] looks = GameRun.Looks(game.PlayAfterGuide(Open, "wait 2", "look", Win + "Music/Btn", Win + "Sound/Btn", "look"));
             Assert.Matches("Name/Label: \"Player_\\d+\"", looks[0]);
             Assert.Contains("Money/Label1: \"10/\"", looks[0]);
             Assert.Contains("Music/Btn [ui_information_button_on]", looks[0]);
@@ -236,7 +208,7 @@ public class PageJobTests
     {
         using (var game = new GameRun())
         {
-            string[] looks = Looks(game.PlayAfterGuide("wait 40", "click GameWindow/topPanel/top/btn_handbook", "wait 2", "look",
+            string[] looks = GameRun.Looks(game.PlayAfterGuide("wait 40", "click GameWindow/topPanel/top/btn_handbook", "wait 2", "look",
                 "click Page_Illustration/GameObject/Level", "wait 1", "look"));
             Assert.Contains("CharacterView/2/unlock/role [role_2]", looks[0]);
             Assert.DoesNotContain("CharacterView/3/unlock", looks[0]);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Xunit;
 
 /// <summary>
@@ -67,10 +66,6 @@ public class PageTests
             c.AddRange(new[] { G + "right/rightGrid/btn_daily", "wait 1.2", "click Page_Daily/GameObject/daily3/claim", "wait 0.5", "back", "wait 0.5", "look", "wait 3", "look", "back", "wait 1.2" });
             // A bought boost shows the BuffEffectWindow once the page has closed.
             c.AddRange(new[] { G + "btns/Container/btn_buff", "wait 1.2", "click Page_Buff/GameObject/IncomeWindow/Buff1/Diamond", "click Page_Buff" + Close, "wait 1.2", "look", "wait 3.5", "look" });
-            // The third ad in a row finds no network ready: UI_Loading, closed by back.
-            c.AddRange(new[] { G + "btns/Container/btn_buff", "wait 1.2" });
-            c.AddRange(Poll(3, "click Page_Buff/GameObject/IncomeWindow/Buff1/Ads"));
-            c.AddRange(new[] { "wait 0.5", "look", "back", "wait 0.5", "look", "back", "wait 1.2" });
             var looks = Looks(game.PlayAfterGuide(c.ToArray()));
 
             Assert.Matches("== Page_Buff \\(top\\)\n(  .*\n)*== MessageTip\n  bg \\[Warning\\]\n  bg/content: \"Unlocks at level 4: Time Props\"", looks[0]);
@@ -102,9 +97,6 @@ public class PageTests
             Assert.DoesNotContain("GetMoneyWindow", looks[i + 4]);
             Assert.Contains("== BuffEffectWindow\n  eff_buff_jinbi_1/Texture/txt: \"Speed x2\"", looks[i + 5]);
             Assert.DoesNotContain("BuffEffectWindow", looks[i + 6]);
-            Over(looks[i + 7], "Page_Buff", "UI_Loading");
-            Assert.Contains("== Page_Buff (top)", looks[i + 8]);
-            Assert.DoesNotContain("UI_Loading", looks[i + 8]);
         }
     }
 
@@ -124,11 +116,11 @@ public class PageTests
             ComesAndCloses(Looks(rounds[1]), "Page_Defeat");
             Assert.Contains("== Page_Victory (top)\n  GameObject/BG/Level: \"1\"\n  GameObject/Gem/num: \"1\"\n  GameObject/Coin/num: \"300\"", rounds[0]);
             // Coming back after time away: Page_Offline, closed by its button, and the next time by back.
-            Thread.Sleep(1500);
+            game.Edit(1000);
             List<string> looks = Looks(game.Play(Poll(8, "wait 1", "look", "click Page_Offline" + Close)));
             ComesAndCloses(looks, "Page_Offline");
             Assert.Contains("GameObject/Money: \"", looks.First(l => l.Contains("== Page_Offline")));
-            Thread.Sleep(1500);
+            game.Edit(1000);
             ComesAndCloses(Looks(game.Play(Poll(8, "wait 1", "look", "back"))), "Page_Offline");
         }
     }

@@ -114,6 +114,21 @@ public class ServicesTests : IClassFixture<InProcessGame>
     }
 
     [Fact]
+    public void AdWithNoNetworkReadyShowsLoadingUntilBack()
+    {
+        game.Run("click GameWindow/btns/Container/btn_buff");
+        // Three taps within one frame: the first two videos still play, so the third finds no network ready.
+        GameObject ads = Host.Find("Page_Buff/GameObject/IncomeWindow/Buff1/Ads");
+        for (int i = 0; i < 3; i++)
+        {
+            UICamera.Click(ads);
+        }
+        string[] looks = GameRun.Looks(game.Run("look", "back", "look", "click Page_Buff/GameObject/BG/Close", "wait 2"));
+        Assert.Matches("== Page_Buff\n(  .*\n)*== UI_Loading \\(top\\)", looks[0]);
+        Assert.DoesNotContain("UI_Loading", looks[1]);
+    }
+
+    [Fact]
     public void StoreGrantsOnlyWhatItAnswersPaid()
     {
         string before = game.Run("look");
