@@ -135,7 +135,8 @@ public class ServicesTests : IClassFixture<InProcessGame>
         long diamonds = long.Parse(Label(before, "lab_money2"));
         string unpaid = game.Run("click GameWindow/topPanel/top/money2", "wait 2", "click Page_Diamonds/GameObject/Shop1/btn", "wait 3",
             "click Page_Diamonds/GameObject/BG/Close", "wait 2", "click GameWindow/right/rightGrid/btn_vip", "wait 2",
-            "click Page_Vip/GameObject/Buy", "wait 3", "look");
+            "click Page_Vip/GameObject/Buy", "wait 0.5", "look", "wait 3", "look");
+        Assert.Contains("== Purchase_Loading (top)", GameRun.Looks(unpaid)[0]);
         Assert.Equal(diamonds, long.Parse(Label(unpaid, "lab_money2")));
         Assert.Contains("== Page_Vip", unpaid);
         Assert.False(SingerObject<PlayerInfo>.inst.IsVip);
@@ -144,7 +145,7 @@ public class ServicesTests : IClassFixture<InProcessGame>
         try
         {
             string paid = game.Run("click Page_Vip/GameObject/Buy", "wait 2", "click GameWindow/topPanel/top/money2", "wait 2",
-                "click Page_Diamonds/GameObject/Shop1/btn", "wait 3", "look");
+                "click Page_Diamonds/GameObject/Shop1/btn", "wait 5", "look");
             // VIP brings 10 diamonds, pack 0 brings 30.
             Assert.Equal(diamonds + 10 + 30, long.Parse(Label(paid, "lab_money2")));
             Assert.True(SingerObject<PlayerInfo>.inst.IsVip);
