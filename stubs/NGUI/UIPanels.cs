@@ -15,14 +15,11 @@ public class UIPanel : MonoBehaviour
 }
 
 /// <summary>
-/// Lays out its active children in cells, in child order: left to right, maxPerLine to a row (all
-/// in one row when 0), rows going down.
+/// Lays out its active children in one row, in child order, cellWidth apart.
 /// </summary>
 public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public int maxPerLine = 0;
 
     public void Reposition()
     {
@@ -33,9 +30,7 @@ public class UIGrid : MonoBehaviour
             {
                 continue;
             }
-            int x = maxPerLine > 0 ? i % maxPerLine : i;
-            int y = maxPerLine > 0 ? i / maxPerLine : 0;
-            child.localPosition = new Vector3(x * cellWidth, -y * cellHeight, child.localPosition.z);
+            child.localPosition = new Vector3(i * cellWidth, 0, child.localPosition.z);
             i++;
         }
     }

@@ -8,14 +8,13 @@ namespace UnityEngine
 {
     /// <summary>
     /// The engine's frame loop, driven by the host: one Step runs one frame (Start, FixedUpdate,
-    /// Update, coroutines, LateUpdate, then the destroys of that frame).
+    /// then Update and the coroutines).
     /// </summary>
     public static class EngineLoop
     {
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Behaviour> live = new List<Behaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Object> destroyQueue = new List<Object>();
 
         /// <summary>The root objects of the scene.</summary>
         public static IReadOnlyList<GameObject> Roots { get { return roots; } }
@@ -39,10 +38,7 @@ namespace UnityEngine
             foreach (var b in frame) if (b.live) Object.Invoke(b, "Update");
             foreach (var co in running) co.Step();
             coroutines.RemoveAll(c => c.done);
-            foreach (var b in frame) if (b.live) Object.Invoke(b, "LateUpdate");
             Input.EndFrame();
-            foreach (var o in destroyQueue.ToArray()) Object.DestroyNow(o);
-            destroyQueue.Clear();
             PlayerPrefs.Flush();
         }
 
@@ -92,7 +88,7 @@ namespace UnityEngine
         internal void Step()
         {
             if (done) return;
-            if (owner == null || !owner.gameObject.activeInHierarchy)
+            if (!owner.gameObject.activeInHierarchy)
             {
                 done = true;
                 return;

@@ -10,50 +10,9 @@ namespace UnityEngine
     public class Object
     {
         public virtual string name { get; set; }
-        internal bool destroyed;
-
-        public static bool operator ==(Object a, Object b)
-        {
-            bool an = a is null || a.destroyed, bn = b is null || b.destroyed;
-            return an || bn ? an && bn : ReferenceEquals(a, b);
-        }
-        public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
-        public override bool Equals(object o) { return o is Object other ? this == other : o == null && destroyed; }
-        public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
         public static void DontDestroyOnLoad(Object target) { }
-
-        /// <summary>Destroys a game object (with its children) or removes a component, at the end of the frame.</summary>
-        public static void Destroy(Object obj)
-        {
-            if (obj == null) return;
-            EngineLoop.destroyQueue.Add(obj);
-        }
-
-        internal static void DestroyNow(Object obj)
-        {
-            if (obj == null) return;
-            if (obj is GameObject go)
-            {
-                go.Deactivate(true);
-                go.transform.DetachFromParent();
-                EngineLoop.roots.Remove(go);
-                foreach (var t in go.transform.SelfAndDescendants())
-                {
-                    foreach (var c in t.gameObject.components) { Invoke(c, "OnDestroy"); c.destroyed = true; }
-                    t.gameObject.destroyed = true;
-                }
-            }
-            else if (obj is Component c)
-            {
-                if (c is Behaviour b) b.enabled = false;
-                Invoke(c, "OnDestroy");
-                c.gameObject.components.Remove(c);
-                c.destroyed = true;
-            }
-        }
 
         /// <summary>A deep copy of a game object (or of the game object holding a component); references inside the copied hierarchy point at the copies.</summary>
         public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
@@ -194,14 +153,14 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return !destroyed && activeSelf && !isAsset && (transform.parent == null ? EngineLoop.roots.Contains(this) : transform.parent.gameObject.activeInHierarchy); }
+            get { return activeSelf && !isAsset && (transform.parent == null ? EngineLoop.roots.Contains(this) : transform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
         {
             if (activeSelf == value) return;
             bool was = activeInHierarchy;
-            if (!value && was) Deactivate(false);
+            if (!value && was) Deactivate();
             activeSelf = value;
             if (value && activeInHierarchy) Activate();
         }
@@ -211,7 +170,7 @@ namespace UnityEngine
         {
             foreach (var c in components.ToArray())
             {
-                if (c is Behaviour b && !c.destroyed) b.Wake();
+                if (c is Behaviour b) b.Wake();
             }
             foreach (var child in transform.children.ToArray())
             {
@@ -219,11 +178,11 @@ namespace UnityEngine
             }
         }
 
-        internal void Deactivate(bool destroying)
+        internal void Deactivate()
         {
             foreach (var child in transform.children.ToArray())
             {
-                if (child.gameObject.activeSelf) child.gameObject.Deactivate(destroying);
+                if (child.gameObject.activeSelf) child.gameObject.Deactivate();
             }
             foreach (var c in components.ToArray())
             {
@@ -249,7 +208,7 @@ namespace UnityEngine
         {
             foreach (var c in components)
             {
-                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+                if (type.IsInstanceOfType(c)) return c;
             }
             return placeholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type) ? AddPlaceholderComponent(type, new List<Type>()) : null;
         }
@@ -288,7 +247,7 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
-            foreach (var c in components) if (c is T t && !c.destroyed) list.Add(t);
+            foreach (var c in components) if (c is T t) list.Add(t);
             return list.ToArray();
         }
 
@@ -304,15 +263,9 @@ namespace UnityEngine
             foreach (var t in transform.SelfAndDescendants())
             {
                 if (!includeInactive && !t.gameObject.activeInHierarchy && !t.gameObject.isAsset) continue;
-                foreach (var c in t.gameObject.components) if (c is T v && !c.destroyed) list.Add(v);
+                foreach (var c in t.gameObject.components) if (c is T v) list.Add(v);
             }
             return list.ToArray();
-        }
-
-        /// <summary>Calls the named method on every component of this object that has it.</summary>
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (var c in components.ToArray()) Invoke(c, methodName, value);
         }
     }
 
@@ -326,7 +279,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
         public override string ToString() { return gameObject.name + " (" + GetType().Name + ")"; }
     }
 
@@ -353,7 +305,7 @@ namespace UnityEngine
                 awoken = true;
                 Invoke(this, "Awake");
             }
-            if (enabledSelf && !live && !destroyed && gameObject.activeInHierarchy)
+            if (enabledSelf && !live && gameObject.activeInHierarchy)
             {
                 live = true;
                 EngineLoop.live.Add(this);
@@ -367,7 +319,6 @@ namespace UnityEngine
             live = false;
             EngineLoop.live.Remove(this);
             if (this is MonoBehaviour mb) mb.StopAllCoroutines();
-            Invoke(this, "OnDisable");
         }
     }
 
@@ -379,11 +330,6 @@ namespace UnityEngine
             EngineLoop.coroutines.Add(co);
             co.Step();
             return co;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.done = true;
         }
 
         public void StopAllCoroutines()
@@ -425,7 +371,7 @@ namespace UnityEngine
             else EngineLoop.roots.Add(gameObject);
             if (worldPositionStays) position = world;
             bool nowActive = gameObject.activeInHierarchy;
-            if (wasActive && !nowActive) gameObject.Deactivate(false);
+            if (wasActive && !nowActive) gameObject.Deactivate();
             else if (!wasActive && nowActive) gameObject.Activate();
         }
 
@@ -469,7 +415,7 @@ namespace UnityEngine
                 Transform next = null;
                 foreach (var c in t.children)
                 {
-                    if (c.gameObject.name == part && !c.gameObject.destroyed) { next = c; break; }
+                    if (c.gameObject.name == part) { next = c; break; }
                 }
                 if (next == null && t.gameObject.placeholder) next = t.FindOrMake(part);
                 if (next == null) return null;
