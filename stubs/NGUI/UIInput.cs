@@ -3,24 +3,11 @@
 using UnityEngine;
 
 /// <summary>
-/// A clickable control. When not enabled it takes no clicks: its colliders are turned off with it.
+/// A clickable control. When not enabled it takes no clicks.
 /// </summary>
 public class UIButton : MonoBehaviour
 {
-    [SerializeField] private bool mEnabled = true;
-
-    public bool isEnabled
-    {
-        get { return mEnabled; }
-        set
-        {
-            mEnabled = value;
-            foreach (Collider c in GetComponents<Collider>())
-            {
-                c.enabled = value;
-            }
-        }
-    }
+    public bool isEnabled = true;
 }
 
 /// <summary>
@@ -58,33 +45,14 @@ public class UICamera : MonoBehaviour
 {
     public bool allowMultiTouch = true;
 
-    private static UICamera inst;
-    private static Camera cam;
     private static GameObject dragged;
 
     /// <summary>The Camera on the UI camera's object.</summary>
-    public static Camera currentCamera
-    {
-        get
-        {
-            if (cam == null && inst != null)
-            {
-                cam = inst.GetComponent<Camera>();
-            }
-            return cam;
-        }
-    }
-
-    /// <summary>The object being dragged, between StartDrag and EndDrag.</summary>
-    public static GameObject draggedObject
-    {
-        get { return dragged; }
-    }
+    public static Camera currentCamera { get; private set; }
 
     void Awake()
     {
-        inst = this;
-        cam = GetComponent<Camera>();
+        currentCamera = GetComponent<Camera>();
     }
 
     /// <summary>Where go is on the screen, through the UI camera.</summary>
