@@ -48,6 +48,18 @@ public class BattleTests
     }
 
     [Fact]
+    public void TapsHalfASecondOfFramesApartEachHitTheBoss()
+    {
+        using (var game = new GameRun())
+        {
+            // The tap cooldown (100 ms) runs on the game's clock, which moves with the frames.
+            string[] l = GameRun.Looks(game.PlayAfterGuide("wait 4", Tap, "look", "wait 0.5", Tap, "look"));
+            Assert.Contains("enemyZone/bossHp2 = 0.95", l[0]);
+            Assert.Contains("enemyZone/bossHp2 = 0.90", l[1]);
+        }
+    }
+
+    [Fact]
     public void BossTimerRunningOutOpensDefeatAndRetreatGoesBackToTheFirstMonster()
     {
         using (var game = new GameRun())
