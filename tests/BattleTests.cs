@@ -60,6 +60,21 @@ public class BattleTests
     }
 
     [Fact]
+    public void SwipeFromTheClickerOntoTheZoneHitsTheMonsterWhileAPetFights()
+    {
+        using (var game = new GameRun())
+        {
+            const string Swipe = "drag GameWindow/scene/platform/enemyZone/canClicker GameWindow/scene/platform/enemyZone/zone";
+            // The drager entering the zone's trigger is a tap's hit (10 of the monster's 40).
+            string[] l = GameRun.Looks(game.PlayAfterGuide(Swipe, "look", Swipe, "look", "click GameWindow/scene/actor/1", "wait 1", Swipe, "look"));
+            Assert.Contains("enemyZone/bossHp = 0.75", l[0]);
+            Assert.Contains("enemyZone/bossHp = 0.50", l[1]);
+            Assert.Contains("battle/0/battleSp [role_0]", l[2]);
+            Assert.Contains("enemyZone/bossHp = 0.50", l[2]);
+        }
+    }
+
+    [Fact]
     public void BossTimerRunningOutOpensDefeatAndRetreatGoesBackToTheFirstMonster()
     {
         using (var game = new GameRun())

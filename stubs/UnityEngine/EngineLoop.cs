@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// The engine's frame loop, driven by the host: one Step runs one frame (Start, FixedUpdate,
-    /// then Update and the coroutines).
+    /// the trigger contacts, then Update and the coroutines).
     /// </summary>
     public static class EngineLoop
     {
@@ -35,6 +35,7 @@ namespace UnityEngine
                 }
             }
             foreach (var b in frame) if (b.live) Object.Invoke(b, "FixedUpdate");
+            Collider.Triggers();
             foreach (var b in frame) if (b.live) Object.Invoke(b, "Update");
             foreach (var co in running) co.Step();
             coroutines.RemoveAll(c => c.done);

@@ -122,6 +122,12 @@ namespace UnityEngine
                                 f.SetValue(c, Node(root.transform.Find(fv.Value.GetString()), f.FieldType));
                                 continue;
                             }
+                            if (f.FieldType == typeof(Vector3))
+                            {
+                                var v = fv.Value;
+                                f.SetValue(c, new Vector3(v[0].GetSingle(), v[1].GetSingle(), v[2].GetSingle()));
+                                continue;
+                            }
                             Type et = f.FieldType.GetGenericArguments()[0];
                             var list = (IList)Activator.CreateInstance(f.FieldType);
                             foreach (var path in fv.Value.EnumerateArray())

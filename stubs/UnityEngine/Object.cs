@@ -227,7 +227,8 @@ namespace UnityEngine
                 {
                     f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
                 }
-                else if ((ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !filling.Contains(ft)) && (Object)v == null)
+                // A prefab holds no reference to the scene's camera.
+                else if ((ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !filling.Contains(ft) && ft != typeof(Camera)) && (Object)v == null)
                 {
                     var child = transform.FindOrMake(f.Name);
                     f.SetValue(c, ft == typeof(GameObject) ? child.gameObject : ft == typeof(Transform) ? child : (object)(child.gameObject.GetComponentIn(ft) ?? child.gameObject.AddPlaceholderComponent(ft, filling)));
@@ -318,6 +319,7 @@ namespace UnityEngine
             if (!live) return;
             live = false;
             EngineLoop.live.Remove(this);
+            if (this is Collider) Collider.touching.RemoveWhere(p => p.Item1 == this || p.Item2 == this);
             if (this is MonoBehaviour mb) mb.StopAllCoroutines();
         }
     }

@@ -82,11 +82,56 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Behaviour { }
+    public class Collider : Behaviour
+    {
+        /// <summary>The pairs of colliders that overlapped at the last check.</summary>
+        internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        /// <summary>
+        /// Once a frame: each pair of active box colliders on two objects, one of them with a
+        /// Rigidbody, that has begun to overlap sends OnTriggerEnter to both objects' behaviours.
+        /// </summary>
+        internal static void Triggers()
+        {
+            var boxes = new List<BoxCollider>();
+            foreach (var b in EngineLoop.live) if (b is BoxCollider box) boxes.Add(box);
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < boxes.Count; i++)
+            {
+                for (int j = i + 1; j < boxes.Count; j++)
+                {
+                    BoxCollider a = boxes[i], b = boxes[j];
+                    if (a.gameObject == b.gameObject || !a.HasBody() && !b.HasBody() || !a.Overlaps(b)) continue;
+                    now.Add((a, b));
+                    if (touching.Contains((a, b)) || touching.Contains((b, a))) continue;
+                    a.Enter(b);
+                    b.Enter(a);
+                }
+            }
+            touching = now;
+        }
+
+        bool HasBody() { return gameObject.GetComponents<Rigidbody>().Length > 0; }
+
+        void Enter(Collider other)
+        {
+            foreach (var c in gameObject.GetComponents<MonoBehaviour>()) Invoke(c, "OnTriggerEnter", other);
+        }
+    }
+
+    public class Rigidbody : Component { }
 
     public class BoxCollider : Collider
     {
         public Vector3 size = new Vector3(100, 100, 0);
+
+        /// <summary>Whether the two boxes (size by the objects' scale, round their positions) meet.</summary>
+        internal bool Overlaps(BoxCollider o)
+        {
+            Vector3 d = transform.position - o.transform.position;
+            Vector3 e = (Vector3.Scale(size, transform.lossyScale) + Vector3.Scale(o.size, o.transform.lossyScale)) / 2;
+            return Math.Abs(d.x) <= Math.Abs(e.x) && Math.Abs(d.y) <= Math.Abs(e.y) && Math.Abs(d.z) <= Math.Abs(e.z);
+        }
     }
 
     public class Material : Object
