@@ -165,14 +165,16 @@ public class OffLineMoneyManager : SingerObject<OffLineMoneyManager>
     }
     /// <summary>
     /// Credits an amount already worked out, always as Money1, and zeroes every kind's stored time
-    /// even when addToMoney is false.
+    /// (drawing down its double-time pool) even when addToMoney is false.
     /// </summary>
     public void TakeOffLineMoneyKown(string money, int rate = 1, bool addToMoney = true)
     {
         int mt = (int)EarningsKindManager.EarningsKindType.Max;
         for (int i = 0; i < mt; i++)
         {
+            GetOffLineMoney((EarningsKindManager.EarningsKindType)i, true);
             offLineTimeUnit[i].offLineTime = 0;
+            offLineTimeUnit[i].startCalTime = UtilsTime.GetNowSecond();
         }
         if (addToMoney)
             SLongMoneyManager.inst.AddMoney(SLongNumberCalculator.multiply(money, rate), SLongMoneyManager.MoneyType.Money1);
@@ -261,7 +263,7 @@ public class OffLineMoneyManager : SingerObject<OffLineMoneyManager>
                 {
                     // For a running timer, accrued time is offLineTime plus (now - startCalTime);
                     // subtracting that from now gives this expression.
-                    offLineSecond[k] = curSec*2 - offLineTimeUnit[k].offLineTime - offLineTimeUnit[k].startCalTime;
+                    offLineSecond[k] = offLineTimeUnit[k].startCalTime - offLineTimeUnit[k].offLineTime;
                 }
             }
             else

@@ -74,7 +74,7 @@ public sealed class InProcessGame : IDisposable
     }
 }
 
-/// <summary>The services: ad rewards reaching their pages, the store answering unpaid, the rank list.</summary>
+/// <summary>The services: ad rewards reaching their pages, the store answering unpaid, the rank list; and a pause of the app.</summary>
 [Collection("InProcessGame")]
 public class ServicesTests : IClassFixture<InProcessGame>
 {
@@ -156,6 +156,24 @@ public class ServicesTests : IClassFixture<InProcessGame>
             IAPManager.inst.answersPaid = false;
             game.Run("click Page_Diamonds/GameObject/BG/Close", "wait 2");
         }
+    }
+
+    [Fact]
+    public void OfflineTimeOfAPauseIsSavedAndPaidOnce()
+    {
+        // A pool of double time (read from the save) doubles the paused seconds and is drawn down by them.
+        PlayerPrefs.SetString("IdleMerge_doubleTimes", "{\"0\":1000}");
+        SingerObject<DoubleTimeManager>.inst.Init();
+        EngineLoop.Pause(true);
+        game.Run("wait 5");
+        // Closed while in the background: the save dates the offline time from the pause.
+        EngineLoop.Quit();
+        Assert.InRange(UtilsTime.GetNowSecond() - UtilsTableData.GetIntLongDatasFromCache("IdleMerge_offLineTimes")[0], 4, 6);
+        // Back within offline_PopUpTime: paid at once, nothing left to pay again.
+        EngineLoop.Pause(false);
+        Assert.Equal("0", SingerObject<OffLineMoneyManager>.inst.GetOffLineMoney());
+        Assert.InRange(SingerObject<DoubleTimeManager>.inst.UseDoubleTime(EarningsKindManager.EarningsKindType.Kind1, 1000, false), 994, 996);
+        SingerObject<DoubleTimeManager>.inst.ResetAll();
     }
 
     [Fact]
