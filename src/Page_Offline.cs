@@ -41,6 +41,7 @@ public class Page_Offline : Page_OfflineAutoProduce
         {
             Shadow.OnClick = (GameObject go) =>
             {
+                if (isClose) return;
                 SingerObject<OffLineMoneyManager>.inst.TakeOffLineMoneyKown(_money, 1);
                 isClose = true;
                 UIUtils.CloseWindows(Ts, this, Shadow2, null);
@@ -48,6 +49,7 @@ public class Page_Offline : Page_OfflineAutoProduce
         }
         Close.OnClick = (GameObject go) =>
         {
+            if (isClose) return;
             SingerObject<OffLineMoneyManager>.inst.TakeOffLineMoneyKown(_money, 1);
             isClose = true;
             UIUtils.CloseWindows(Ts, this, Shadow2, null);
@@ -57,6 +59,7 @@ public class Page_Offline : Page_OfflineAutoProduce
         // offlineAds count.
         Ads.OnClick = (GameObject go) =>
         { 
+            if (isClose) return;
 
             CacheDate.instance.adsType = CacheDate.AdsType.Offline;
             Ads_Manager.instance.ShowRewardBasedVideo();
@@ -69,6 +72,7 @@ public class Page_Offline : Page_OfflineAutoProduce
         // diamonds, the diamond shop opens and this popup stays open.
         Diamond.OnClick = (go) =>
         {
+            if (isClose) return;
             if (SingerObject<SLongMoneyManager>.inst.IsEnoughMoney(TableDiamondsExpendList.inst.list[0].dimands_OfflineEarnings.ToString(), SLongMoneyManager.MoneyType.Diamond))
             {
                 SingerObject<SLongMoneyManager>.inst.UseMoney(TableDiamondsExpendList.inst.list[0].dimands_OfflineEarnings.ToString(), SLongMoneyManager.MoneyType.Diamond);

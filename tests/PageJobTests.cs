@@ -178,8 +178,10 @@ public class PageJobTests
             Assert.InRange(Money(looks[1]) - Money(looks[0]), 30000, 30100);
             Assert.Contains("lab_money2: \"40\"", looks[1]);
 
+            // Taps again while it closes pay nothing more.
             game.Edit(100000);
-            looks = GameRun.Looks(game.Play("wait 3", "look", "click Page_Offline/GameObject/BG/Close", "wait 3", "look"));
+            looks = GameRun.Looks(game.Play("wait 3", "look", "click Page_Offline/GameObject/BG/Close", "click Page_Offline/GameObject/BG/Close",
+                "click Page_Offline/Shadow", "wait 3", "look"));
             Assert.Contains("GameObject/Money: \"72,000\"", looks[0]);
             Assert.InRange(Money(looks[1]) - Money(looks[0]), 72000, 72100);
         }
