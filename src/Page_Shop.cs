@@ -136,7 +136,7 @@ public class Page_Shop : Page_ShopAutoProduce
 		}
 		else
 		{
-			SingerObject<CTBuyManager>.inst.Buy(id, buyMoney, SceneThingManager.BigMapType.Earth);
+			SingerObject<CTBuyManager>.inst.Buy(id, buyMoney, SingerObject<GameSceneManager>.inst.curMap);
 		}
 	}
 

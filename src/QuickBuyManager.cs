@@ -29,7 +29,7 @@ public class QuickBuyManager : SingerObject<QuickBuyManager> {
                                                                 (SLongMoneyManager.MoneyType)money.moneyType)) {
             return false;
         }
-        SingerObject<CTBuyManager>.inst.Buy(lvl, money, SceneThingManager.BigMapType.Earth);
+        SingerObject<CTBuyManager>.inst.Buy(lvl, money, SingerObject<GameSceneManager>.inst.curMap);
         return true;
     }
 
