@@ -63,7 +63,7 @@ public class SLongUnitTransform : SingerObject<SLongUnitTransform>
         int typeUnitPreNum;
         if (typeUnitRang >= units.Count)
         {
-            typeUnitPreNum = (typeUnitRang - units.Count - 1) * unitSpace;
+            typeUnitPreNum = typeLen + 1 - (units.Count - 1) * unitSpace;
             typeUnitRang = units.Count - 1;
         }
         else
@@ -134,7 +134,7 @@ public class SLongUnitTransform : SingerObject<SLongUnitTransform>
         int typeUnitPreNum;
         if (typeUnitRang >= units.Count)
         {
-            typeUnitPreNum = (typeUnitRang - units.Count - 1) * unitSpace;
+            typeUnitPreNum = typeLen + 1 - (units.Count - 1) * unitSpace;
             typeUnitRang = units.Count - 1;
         }
         else

@@ -26,6 +26,12 @@ public class CoreTests
         Assert.Equal("1.2M", t.Transform("1234567"));
         Assert.Equal("12.3aa", t.Transform("12345678901234567"));
         Assert.Equal("1000", t.GetUnitIntFormat("K"));
+        // Past the last unit (zz, 10^2040) the digits before it grow.
+        Assert.Equal("1000.0zz", t.Transform("1" + new string('0', 2043)));
+        t.init(SLongUnitTransform.TransformType.Six);
+        Assert.Equal("1,234K", t.Transform("1234567"));
+        Assert.Equal("100,000zz", t.Transform("1" + new string('0', 2045)));
+        Assert.Equal("1,000Kzz", t.Transform("1" + new string('0', 2046)));
     }
 
     [Fact]
