@@ -203,13 +203,13 @@ public class GetMoneyManager : SingerObject<GetMoneyManager>
             _things[_sst].ListDoSomething((t, ind) =>
             {
                 var data = SingerObject<CombineThingDataManager>.inst.GetThingData(t);
-                if (data != null)
+                if (data != null && !isEnough)
                 {
                     ret = SLongNumberCalculator.add(ret, data.moneyPerSec);
                     ccount++;
                     isEnough = ccount >= count;
-                    // This return only leaves the current lambda call; the list walk goes on, but
-                    // later items still feed the sum.
+                    // This return only leaves the current lambda call; the list walk goes on, and
+                    // the isEnough check above keeps later items out of the sum.
                     if (isEnough)
                         return;
                 }
