@@ -58,8 +58,8 @@ public class AwardManager : SingerObject<AwardManager>
     float effTime = 3;
     List<AwardType> effs = new List<AwardType>();
     /// <summary>
-    /// Both arguments are ignored. Each call shows the first queued effect and then continues until
-    /// the queue is empty.
+    /// Both arguments are ignored. Each call shows the first queued effect and then the next one
+    /// every effTime seconds until the queue is empty.
     /// </summary>
     public void ShowEffect(AwardType at= AwardType.None,float sec=0)
     {
@@ -89,7 +89,7 @@ public class AwardManager : SingerObject<AwardManager>
                     SingerObject<AwardPlaneManager>.inst.CreateToGame();
                     break;
             }
-            ShowEffect(type, effTime);
+            SingerMonoObject<ThreadAsynManager>.inst.StartCoroutine(waitToDo(AwardType.None, showEffect, effTime));
         }
     }
 

@@ -59,7 +59,7 @@ public class GetMoneyWindow : GetMoneyWindowAutoProduce
                 SingerObject<SLongMoneyManager>.inst.AddMoney(money, mType);
                 money = null;
             }
-            else if (end) needToEnd = true;
+            if (end) needToEnd = true;
             if (mType == SLongMoneyManager.MoneyType.Diamond) tw_diamond.Play();
             if (mType == SLongMoneyManager.MoneyType.Money1) tw_coin.Play();
         };

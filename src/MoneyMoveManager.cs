@@ -124,9 +124,9 @@ public class MoneyMoveManager : MonoBehaviour {
             return;
         }
         curTimes -= Time.deltaTime;
-        // One piece launches per tick once the timer has run out; the timer is not reset, so later
-        // pieces follow on consecutive frames.
+        // One piece launches each time the timer runs out, then the timer starts again at space.
         if (curTimes <= 0) {
+            curTimes = space;
             if (curEffs.Count <= cIndex) {
                 isStop = true;
                 return;

@@ -244,8 +244,8 @@ class SLongNumberCalculator
         {
             s2 += s1[i];
         }
-        // Strips leading zeros once digits are reversed; a minus sign is not '0', so it stays.
-        s2 = removeZero(s2); //remove zero whit first.
+        // Strips leading zeros once digits are reversed, after a minus sign if there is one.
+        s2 = s2[0] == '-' ? '-' + removeZero(s2.Substring(1)) : removeZero(s2); //remove zero whit first.
         return s2;
     }
 
