@@ -142,6 +142,7 @@ public class GuideWindow : GuideWindowAutoProduce
         // Effects are taken back from the target so hiding does not leave them on other objects.
         UtilsGameObject.SetParent(pointEff, gameObject, true);
         UtilsGameObject.SetParent(clickFinger, gameObject, true);
+        UtilsGameObject.SetParent(slideFinger, gameObject, true);
         if (dragFinger != null)
         {
             UtilsGameObject.SetParent(dragFinger.gameObject, gameObject, true);
