@@ -62,9 +62,12 @@ public class GuideExtendsWrap
 
     public static bool DropEgg(TableGuide gStep)
     {
-        // Defaults to 1 only when the field is empty; an unparsable value yields 0.
+        // Defaults to 1 when the field is empty or does not parse.
         int tys = 1;
-        int.TryParse(gStep.handle_value1, out tys);
+        if (!int.TryParse(gStep.handle_value1, out tys))
+        {
+            tys = 1;
+        }
         SceneAndIndex _scene = SingerObject<GameSceneManager>.inst.ProduceNewThing(tys, true, false);
         if (_scene != null)
         {
