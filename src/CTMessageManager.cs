@@ -23,7 +23,7 @@ public class CTMessageManager : SingerObject<CTMessageManager>
 			string smallbg = tip.tipsBg == 1 ? "Warning" : "Warning_2";
 			MessageTip.inst.Show(txt, smallbg, callBack);
 		}else{
-			Page_Tips.inst.SetDataAndShow(txt);
+			Page_Tips.inst.SetDataAndShow(txt, callBack);
 		}
 	}
 
@@ -35,7 +35,7 @@ public class CTMessageManager : SingerObject<CTMessageManager>
 			MessageTip.inst.Show(SingerObject<LanguageManager>.inst.GetTxt(tip.desc), smallbg, callBack);
 		}else{
 			// The page gets the raw desc key, while the small tip gets the translated text.
-			Page_Tips.inst.SetDataAndShow(tip.desc);
+			Page_Tips.inst.SetDataAndShow(tip.desc, callBack);
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -9,6 +10,7 @@ public class Page_Tips : Page_TipsAutoProduce
     private static Page_Tips _inst;
     private bool isClose;
     private string txt;
+    private Action callBack;
 
     private static string UIPath
     {
@@ -55,11 +57,13 @@ public class Page_Tips : Page_TipsAutoProduce
     }
 
     /// <summary>
-    /// A tip asked for while the page is open replaces the shown text.
+    /// A tip asked for while the page is open replaces the shown text; the callbacks of all tips
+    /// shown run when the page hides.
     /// </summary>
-    public void SetDataAndShow(string _txt)
+    public void SetDataAndShow(string _txt, Action _callBack = null)
     {
         txt = _txt;
+        callBack += _callBack;
         if (isShowing && !isClose)
         {
             SetText(Content, SingerObject<LanguageManager>.inst.GetTxt(txt));
@@ -77,6 +81,13 @@ public class Page_Tips : Page_TipsAutoProduce
         SetText(Title.gameObject.GetComponent<UILabel>(), SingerObject<LanguageManager>.inst.GetTxt(Title.key));
         SetText(OK.gameObject.GetComponent<UILabel>(), SingerObject<LanguageManager>.inst.GetTxt(OK.key));
         SetText(Content, SingerObject<LanguageManager>.inst.GetTxt(txt));
+    }
+
+    protected override void DoHide()
+    {
+        Action cb = callBack;
+        callBack = null;
+        UtilsEvent.Excute(cb);
     }
 
     protected override void ReLoad()
