@@ -62,7 +62,7 @@ public class Page_NewRole : Page_NewRoleAutoProduce
         {
             Shadow.OnClick = (GameObject go) =>
             {
-                if (canClose)
+                if (canClose && !isClose)
                 {
                     ExcuteUnlockAction();
                     isClose = true;
@@ -74,7 +74,7 @@ public class Page_NewRole : Page_NewRoleAutoProduce
 
         Close.OnClick = (GameObject go) =>
         {
-            if (canClose)
+            if (canClose && !isClose)
             {
                 ExcuteUnlockAction();
                 isClose = true;
