@@ -53,9 +53,7 @@ public class UI_Loading : UI_LoadingAutoProduce
             }
             else
             {
-                // Time.fixedDeltaTime is added every frame rather than the frame time, so the real
-                // duration depends on the frame rate.
-                count += Time.fixedDeltaTime;
+                count += Time.deltaTime;
             }
         }
         if (Notices.gameObject.activeSelf)
@@ -70,7 +68,7 @@ public class UI_Loading : UI_LoadingAutoProduce
             }
             else
             {
-                count += Time.fixedDeltaTime;
+                count += Time.deltaTime;
             }
         }
     }
