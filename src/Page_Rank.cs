@@ -168,12 +168,13 @@ public class Page_Rank : Page_RankAutoProduce
                 {
                     Debug.LogError("头像请求失败");
                 }
-                yield return www.SendWebRequest();
+                yield return www?.SendWebRequest();
                 if (www != null && string.IsNullOrEmpty(www.error))
                 {
                     texture.LoadImage(www.downloadHandler.data);
                     SingerObject<PictureCache>.inst.Add(_url, www.downloadHandler.data);
                 }
+                www?.Dispose();
             }
             else
             {
@@ -205,12 +206,13 @@ public class Page_Rank : Page_RankAutoProduce
                 {
                     Debug.LogError("头像请求失败");
                 }
-                yield return www.SendWebRequest();
+                yield return www?.SendWebRequest();
                 if (www != null && string.IsNullOrEmpty(www.error))
                 {
                     texture.LoadImage(www.downloadHandler.data);
                     SingerObject<PictureCache>.inst.Add(_url, www.downloadHandler.data);
                 }
+                www?.Dispose();
             }
             else
             {

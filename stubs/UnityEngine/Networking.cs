@@ -46,5 +46,8 @@ namespace UnityEngine.Networking
             });
             return op;
         }
+
+        /// <summary>Releases the request; here the answer holds nothing beyond its bytes.</summary>
+        public void Dispose() { }
     }
 }
