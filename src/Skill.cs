@@ -63,8 +63,8 @@ public class Skill
 			BigMap = bigMap;
             upLvlMoneys = new Dictionary<int, Money>();
             maxLvl = skills.Count - 1;
-            // A saved level above maxLvl would index past skills in UpdateData.
-            curLvl = PlayerPrefs.GetInt(Application.productName + LvlSaveKey + BigMap +"_"+ skillId);
+            // A saved level above maxLvl (a table with fewer rows) loads as maxLvl.
+            curLvl = Mathf.Min(maxLvl, PlayerPrefs.GetInt(Application.productName + LvlSaveKey + BigMap +"_"+ skillId));
             UpdateData();
             for (int i = 0; i < skills.Count; i++)
             {

@@ -98,6 +98,11 @@ public class PageJobTests
             Assert.Contains("Skill2/level/level: \"5%\"", output);
             Assert.Contains("SkillPoint/Label: \"0\"", output);
             Assert.Contains("refused " + Skill + "Skill1/buy", output);
+            // A saved level past the table's last row (level 5) loads as the last row.
+            string prefs = System.IO.Path.Combine(game.SaveDir, "PlayerPrefs.json");
+            System.IO.File.WriteAllText(prefs, System.IO.File.ReadAllText(prefs).Replace("\"IdleMerge_SkillLvl_0_1\":2", "\"IdleMerge_SkillLvl_0_1\":9"));
+            output = game.Play("wait 3", "click " + Btns + "btn_skill", "wait 2", "look");
+            Assert.Contains("Skill1/level/level: \"100%\"", output);
         }
     }
 
