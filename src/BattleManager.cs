@@ -493,9 +493,8 @@ public class BattleManager : SingerMonoObject<BattleManager>
 			// Time is scaled by the current attack speed, so at speed 2 cooldowns run down twice
 			// as fast.
 			curCd += Time.deltaTime * AtkSpeedManager.inst.curSpeed;
-			// Ticks are applied only while the accumulated time is at most calCd; a larger amount
-			// is kept and never applied or cleared.
-			if (curCd <= calCd)
+			// Each tick applies all the time accumulated since the last one, however large.
+			if (curCd > 0f)
 			{
 				UtilsCollections.ListDoSomething(curFigther, delegate(BattleActor v, int ind)
 				{
