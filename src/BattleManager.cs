@@ -550,8 +550,10 @@ public class BattleManager : SingerMonoObject<BattleManager>
 					if (!BattleWrap.inst.IsMaxLvl(curEmenyLvl[curBimMap]))
 					{
 						// At the last level the player stays on it and restarts from the first
-						// enemy.
+						// enemy. A new level starts with its boss neither entered nor killed.
 						curEmenyLvl[curBimMap]++;
+						bossIsFigthed[curBimMap] = 0;
+						bossIsKilled[curBimMap] = 0;
 					}
 					ReturnFirstEnemy();
 				}
