@@ -417,10 +417,10 @@ public class BattleManager : SingerMonoObject<BattleManager>
 				case ClickEventType.ClickAttack:
 				{
 					long nowMilSecond = UtilsTime.GetNowMilSecond();
-					// preClickTime is not updated on this path, so only the parameterless
-					// ClickAttack moves the cooldown window.
+					// Shares the parameterless ClickAttack's cooldown window.
 					if (nowMilSecond - preClickTime > clickCd)
 					{
+						preClickTime = nowMilSecond;
 						baAttack(actor);
 					}
 					break;
