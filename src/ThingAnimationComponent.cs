@@ -160,12 +160,13 @@ public class ThingAnimationComponent : MonoBehaviour
             sp_state = this.sp_animation.state;
             if (aniName == null)
             {
-                // Negative ids with no animation given play "drop" once and return before the
-                // completion handler is attached.
+                // Negative ids with no animation given play "drop" once; on its completion a
+                // reward box moves on to "loop".
                 if (id < 0)
                 {
                     aniName = "drop";
                     this.Play(aniName, false);
+                    sp_state.Complete += OnComplected;
                     return;
                 }
                 else
