@@ -305,7 +305,7 @@ public class SceneThingManager : SingerObject<SceneThingManager>
             return SingerObject<PlayerInfo>.inst.IsVip ? data.tableData.new_thing_lvl + vipAddPLvl : data.tableData.new_thing_lvl;
         }
         else
-            return produceNewThingLvls[(int)bmt];
+            return SingerObject<PlayerInfo>.inst.IsVip ? produceNewThingLvls[(int)bmt] + vipAddPLvl : produceNewThingLvls[(int)bmt];
     }
 
     public void DeleteThing(BigMapType bmt, SmallSceneType sst, int index)
