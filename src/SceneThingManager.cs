@@ -501,12 +501,13 @@ public class SceneThingManager : SingerObject<SceneThingManager>
         if (ts[index] <= 0)
             return false;
         // Comparing with otherIndex assumes both indices are inside the list. Equal positive
-        // levels below MaxLvl can merge unless the extra condition rejects the current level.
+        // levels below MaxLvl can merge unless the extra condition rejects the merged level, as
+        // CombineThing checks it.
         if (ts[index] == ts[otherIndex])
         {
             if (ts[index] >= MaxLvl)
                 return false;
-            if (CanCombineThingOtherCondition != null && !CanCombineThingOtherCondition(ts[index]))
+            if (CanCombineThingOtherCondition != null && !CanCombineThingOtherCondition(ts[index] + 1))
                 return false;
             return true;
         }
