@@ -12,10 +12,12 @@ public class BackHomeEffectComponent : MonoBehaviour
 
     public void Play(Vector3 from, Vector3 to, int id,int _ind)
     {
-        // A non-positive id has no sprite, so nothing is shown and no finish event will fire for
-        // this call.
+        // A non-positive id has no sprite, so nothing is shown: the object goes straight back to
+        // the pool and the index is reported at once.
         if (id<=0)
         {
+            SingerObject<BackHomeEffectManager>.inst.returnPool(this);
+            UtilsEvent.Excute(SingerObject<BackHomeEffectManager>.inst.OnBackHome, _ind);
             return;
         }
         this.ind = _ind;
