@@ -417,10 +417,10 @@ public class BattleManager : SingerMonoObject<BattleManager>
 				case ClickEventType.ClickAttack:
 				{
 					long nowMilSecond = UtilsTime.GetNowMilSecond();
-					// preClickTime is not updated on this path, so only the parameterless
-					// ClickAttack moves the cooldown window.
+					// Shares the parameterless ClickAttack's cooldown window.
 					if (nowMilSecond - preClickTime > clickCd)
 					{
+						preClickTime = nowMilSecond;
 						baAttack(actor);
 					}
 					break;
@@ -493,9 +493,8 @@ public class BattleManager : SingerMonoObject<BattleManager>
 			// Time is scaled by the current attack speed, so at speed 2 cooldowns run down twice
 			// as fast.
 			curCd += Time.deltaTime * AtkSpeedManager.inst.curSpeed;
-			// Ticks are applied only while the accumulated time is at most calCd; a larger amount
-			// is kept and never applied or cleared.
-			if (curCd <= calCd)
+			// Each tick applies all the time accumulated since the last one, however large.
+			if (curCd > 0f)
 			{
 				UtilsCollections.ListDoSomething(curFigther, delegate(BattleActor v, int ind)
 				{
@@ -551,8 +550,10 @@ public class BattleManager : SingerMonoObject<BattleManager>
 					if (!BattleWrap.inst.IsMaxLvl(curEmenyLvl[curBimMap]))
 					{
 						// At the last level the player stays on it and restarts from the first
-						// enemy.
+						// enemy. A new level starts with its boss neither entered nor killed.
 						curEmenyLvl[curBimMap]++;
+						bossIsFigthed[curBimMap] = 0;
+						bossIsKilled[curBimMap] = 0;
 					}
 					ReturnFirstEnemy();
 				}
