@@ -151,9 +151,10 @@ public class OffLineMoneyManager : SingerObject<OffLineMoneyManager>
     public void TakeOffLineMoney(EarningsKindManager.EarningsKindType mt,int rate = 1)
     {
         // Takes the value with isGet true, which uses up double time, then multiplies by rate and
-        // resets that kind's time.
+        // resets that kind's time, restarting its running span as TakeOffLineMoneyKown does.
         SLongMoneyManager.inst.AddMoney(SLongNumberCalculator.multiply(GetOffLineMoney(mt, true), rate), EarningsKindManager.inst.GetKindMoneyType(mt));
         offLineTimeUnit[(int)mt].offLineTime = 0;
+        offLineTimeUnit[(int)mt].startCalTime = UtilsTime.GetNowSecond();
     }
     public void TakeOffLineMoney(int rate = 1)
     {
