@@ -94,8 +94,7 @@ public class CTProjectEntry : ProjectEntry
             SingerObject<CTMessageManager>.inst.Init();
             // On the first launch the first-entry guide is triggered and the flag is stored. Later
             // launches resume the guide one frame later.
-            bool flag = PlayerPrefs.GetInt(Application.productName + "_firstOpenGame", 0) == 0;
-            if (flag)
+            if (PlayerPrefs.GetInt(Application.productName + "_firstOpenGame", 0) == 0)
             {
                 //GuideStart
                 SingerObject<GuideManager>.inst.CheckTriggerGuide(GuideType.TriggerType.FirstEnterGame, string.Empty, string.Empty);
