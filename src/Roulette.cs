@@ -130,19 +130,19 @@ public class Roulette : MonoBehaviour
 		// Sector id n sits at -(n-1)*60 degrees; if the wheel is within 180 degrees of it, a full
 		// extra turn is added so it never stops short. Example: id 3 at z=100 gives |100-120|<180,
 		// so the target is -480.
-		_roulette.GetComponent<TweenRotation>().to = new Vector3(0f, 0f, (Math.Abs(_roulette.rotation.eulerAngles.z - (float)((id - 1) * 60)) < 180f) ? ((float)(-((id - 1) * 60 + 360))) : ((float)(-((id - 1) * 60))));
+		_roulette.GetComponent<TweenRotation>().to = new Vector3(0f, 0f, (Math.Abs(_roulette.rotation.eulerAngles.z - (id - 1) * 60) < 180f) ? (-((id - 1) * 60 + 360)) : (-((id - 1) * 60)));
 		_roulette.GetComponent<TweenRotation>().duration = 3f;
 		UtilsNGUI.PlayTween(_roulette.GetComponent<TweenRotation>(), false);
 	}
 
 	public int RandomAward()
 	{
-		// Integer range with exclusive max, so num is 0 to 100; rates are compared as running
+		// Integer range with exclusive max, so roll is 0 to 100; rates are compared as running
 		// thresholds in table order and must rise to 100 or the draw returns 0.
-		float num = UnityEngine.Random.Range(0, 101);
+		float roll = UnityEngine.Random.Range(0, 101);
 		for (int i = 0; i < TableLuckSpinList.inst.list.Count; i++)
 		{
-			if (num <= (float)TableLuckSpinList.inst.list[i].rate)
+			if (roll <= TableLuckSpinList.inst.list[i].rate)
 			{
 				return TableLuckSpinList.inst.list[i].id;
 			}
