@@ -208,15 +208,15 @@ class SLongNumberCalculator
         int n = 0;
         // A smaller num1 is swapped and the result gets a leading minus, so sub can return
         // negative strings that the other methods do not accept.
-        int flag = num1BiggerThanNum2(num1, num2);
-        if (flag < 0)
+        int cmp = num1BiggerThanNum2(num1, num2);
+        if (cmp < 0)
         { //if num1<num2, reverse
             char[] tem = num1;
             num1 = num2;
             num2 = tem;
             s2 += '-';
         }
-        if (flag == 0)
+        if (cmp == 0)
             return "0";
         if (num1.Length > num2.Length)
         { //support two numbers has same number!
@@ -308,14 +308,14 @@ class SLongNumberCalculator
     private static string removeZero(string str)
     {
         string s = string.Empty;
-        bool flag = false;
+        bool inDigits = false;
         for (int i = 0; i < str.Length; i++)
         {
             if (str[i] != '0')
             {
-                flag = true;
+                inDigits = true;
             }
-            if (flag)
+            if (inDigits)
             {
                 s += str[i];
             }
