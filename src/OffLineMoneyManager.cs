@@ -79,8 +79,8 @@ public class OffLineMoneyManager : SingerObject<OffLineMoneyManager>
     public string GetOffLineMoney()
     {
         string str = zero;
-        int mt = (int)EarningsKindManager.EarningsKindType.Max;
-        for (int i = 0; i < mt; i++)
+        int maxEKT = (int)EarningsKindManager.EarningsKindType.Max;
+        for (int i = 0; i < maxEKT; i++)
         {
             str=SLongNumberCalculator.add(str, GetOffLineMoney((EarningsKindManager.EarningsKindType)i,false));
         }
@@ -158,8 +158,8 @@ public class OffLineMoneyManager : SingerObject<OffLineMoneyManager>
     }
     public void TakeOffLineMoney(int rate = 1)
     {
-        int mt = (int)EarningsKindManager.EarningsKindType.Max;
-        for (int i = 0; i < mt; i++)
+        int maxEKT = (int)EarningsKindManager.EarningsKindType.Max;
+        for (int i = 0; i < maxEKT; i++)
         {
             TakeOffLineMoney((EarningsKindManager.EarningsKindType)i,rate);
         }
@@ -170,8 +170,8 @@ public class OffLineMoneyManager : SingerObject<OffLineMoneyManager>
     /// </summary>
     public void TakeOffLineMoneyKown(string money, int rate = 1, bool addToMoney = true)
     {
-        int mt = (int)EarningsKindManager.EarningsKindType.Max;
-        for (int i = 0; i < mt; i++)
+        int maxEKT = (int)EarningsKindManager.EarningsKindType.Max;
+        for (int i = 0; i < maxEKT; i++)
         {
             GetOffLineMoney((EarningsKindManager.EarningsKindType)i, true);
             offLineTimeUnit[i].offLineTime = 0;
