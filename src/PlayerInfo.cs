@@ -40,7 +40,7 @@ public class PlayerInfo : SingerObject<PlayerInfo>
 	/// </summary>
 	int freeDay = 3;// 新增用户第一次3天
 	int subTime = 7;
-	char mul = '-';
+	char minus = '-';
 	public Action<bool> OnBecomeVipEvent;
 
 	public bool IsVip
@@ -137,7 +137,7 @@ public class PlayerInfo : SingerObject<PlayerInfo>
 		{
 			// Only positive money changes are summed, so maxMoney holds total money earned, not
 			// the peak balance.
-			if (mt == SLongMoneyManager.MoneyType.Money1 && mv[0] != mul)
+			if (mt == SLongMoneyManager.MoneyType.Money1 && mv[0] != minus)
 			{
 				maxMoney = SLongNumberCalculator.add(maxMoney, mv);
 			}
