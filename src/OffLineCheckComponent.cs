@@ -62,11 +62,11 @@ public class OffLineCheckComponent : SingerMonoObject<OffLineCheckComponent>
 
         DontDestroyOnLoad(gameObject);
     }
-    void OnApplicationPause(bool flag)
+    void OnApplicationPause(bool pause)
     {
         // Resuming: a long absence runs the full check, a short one credits quietly, then the
         // timers stop.
-        if (!flag)
+        if (!pause)
         {
             if (isInit)
             {
