@@ -217,8 +217,8 @@ public class CTBuyManager : SingerObject<CTBuyManager>
                 else
                 {
                     // Entry 1 of the description table is shown when no new item can be produced.
-                    TableDescription t1 = TableDescriptionList.inst.list[1];
-                    SingerObject<CTMessageManager>.inst.ShowTip(t1, null);
+                    TableDescription fullTip = TableDescriptionList.inst.list[1];
+                    SingerObject<CTMessageManager>.inst.ShowTip(fullTip, null);
                 }
                 break;
             case -2:
@@ -237,8 +237,8 @@ public class CTBuyManager : SingerObject<CTBuyManager>
                     }
                     else
                     {
-                        TableDescription t1 = TableDescriptionList.inst.list[1];
-                        SingerObject<CTMessageManager>.inst.ShowTip(t1, null);
+                        TableDescription fullTip = TableDescriptionList.inst.list[1];
+                        SingerObject<CTMessageManager>.inst.ShowTip(fullTip, null);
                     }
                 }
                 else
