@@ -69,7 +69,7 @@ public class SLongUnitTransform : SingerObject<SLongUnitTransform>
         else
         {
             typeUnitPreNum = (typeLen + 1) % unitSpace;
-            typeUnitPreNum = typeUnitPreNum == 0 ? 3 : typeUnitPreNum;
+            typeUnitPreNum = typeUnitPreNum == 0 ? unitSpace : typeUnitPreNum;
         }
         return string.Format("{0}.{1}{2}", num.Substring(0, typeUnitPreNum), num.Substring(typeUnitPreNum, 1), units[typeUnitRang]);
     }
@@ -140,7 +140,7 @@ public class SLongUnitTransform : SingerObject<SLongUnitTransform>
         else
         {
             typeUnitPreNum = (typeLen + 1) % unitSpace;
-            typeUnitPreNum = typeUnitPreNum == 0 ? 3 : typeUnitPreNum;
+            typeUnitPreNum = typeUnitPreNum == 0 ? unitSpace : typeUnitPreNum;
             typeUnitPreNum += unitSpace;
         }
         // Keeps up to six leading digits, formatted recursively with a comma, then a unit one step
