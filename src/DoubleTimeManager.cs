@@ -17,7 +17,6 @@ public class DoubleTimeManager : SingerObject<DoubleTimeManager>
         doubleTimeSecond = UtilsTableData.GetIntLongDatasFromCache(doubleTimesKey);
 
         int maxEKT = (int)EarningsKindManager.EarningsKindType.Max;
-        long curTime = UtilsTime.GetNowSecond();
         for (int i = 0; i < maxEKT; i++)
         {
             if (!doubleTimeSecond.ContainsKey(i))
