@@ -5,7 +5,7 @@ using UnityEngine;
 public class Page_Fixed : Page_FixedAutoProduce
 {
     private static Page_Fixed _inst;
-    private int _i;
+    private int _awardIndex;
     private int fixedAds;
     private bool isClose;
 
@@ -71,7 +71,7 @@ public class Page_Fixed : Page_FixedAutoProduce
             {
                 SingerObject<SLongMoneyManager>.inst.UseMoney(TableDiamondsExpendList.inst.list[0].diamonds_Spree.ToString(),
                 SLongMoneyManager.MoneyType.Diamond);
-                GetAward(_i);
+                GetAward(_awardIndex);
                 isClose = true;
                 UIUtils.CloseWindows(Ts, this, Shadow2);
             }
@@ -98,14 +98,14 @@ public class Page_Fixed : Page_FixedAutoProduce
         switch ((AwardManager.AwardType)ts.award_id)
         {
             case AwardManager.AwardType.OneHourCoin:
-                var str = SLongNumberCalculator.multiply(SingerObject<GetMoneyManager>.inst.GetMoneyPerSecond(SingerObject<GameSceneManager>.inst.curMap, true),
+                var oneHourCoin = SLongNumberCalculator.multiply(SingerObject<GetMoneyManager>.inst.GetMoneyPerSecond(SingerObject<GameSceneManager>.inst.curMap, true),
                                                   ts.award_value * 60 * 60);
-                GetMoneyWindow.inst.SetDataAndShow(str, SLongMoneyManager.MoneyType.Money1);
+                GetMoneyWindow.inst.SetDataAndShow(oneHourCoin, SLongMoneyManager.MoneyType.Money1);
                 break;
             case AwardManager.AwardType.OneMinueCoin:
-                var str1 = SLongNumberCalculator.multiply(SingerObject<GetMoneyManager>.inst.GetMoneyPerSecond(SingerObject<GameSceneManager>.inst.curMap, true),
+                var oneMinueCoin = SLongNumberCalculator.multiply(SingerObject<GetMoneyManager>.inst.GetMoneyPerSecond(SingerObject<GameSceneManager>.inst.curMap, true),
                                                   ts.award_value * 60);
-                GetMoneyWindow.inst.SetDataAndShow(str1, SLongMoneyManager.MoneyType.Money1);
+                GetMoneyWindow.inst.SetDataAndShow(oneMinueCoin, SLongMoneyManager.MoneyType.Money1);
                 break;
             case AwardManager.AwardType.Diamond:
 
@@ -126,14 +126,14 @@ public class Page_Fixed : Page_FixedAutoProduce
         });
         SetText(Title.gameObject.GetComponent<UILabel>(), SingerObject<LanguageManager>.inst.GetTxt(Title.key));
         SetText(AdsLan.gameObject.GetComponent<UILabel>(), SingerObject<LanguageManager>.inst.GetTxt(AdsLan.key));
-        // The award is rolled on each show and kept in _i so the ad and diamond paths grant what
+        // The award is rolled on each show and kept in _awardIndex so the ad and diamond paths grant what
         // was displayed.
-        _i = RandomAward();
-        SetSprite(Award, TableSpreeList.inst.list[_i].icon.ToString());
-        SetText(Content, SingerObject<LanguageManager>.inst.GetTxt(TableSpreeList.inst.list[_i].desc2));
+        _awardIndex = RandomAward();
+        SetSprite(Award, TableSpreeList.inst.list[_awardIndex].icon.ToString());
+        SetText(Content, SingerObject<LanguageManager>.inst.GetTxt(TableSpreeList.inst.list[_awardIndex].desc2));
         // Box awards also show a level equal to the current production level plus the configured
         // increment.
-        if (TableSpreeList.inst.list[_i].award_id == GameSettingList.inst.list[0].box_award_id)
+        if (TableSpreeList.inst.list[_awardIndex].award_id == GameSettingList.inst.list[0].box_award_id)
         {
             Level.SetActive(true);
             SetText(LevelLab, SingerObject<SceneThingManager>.inst.GetProduceLvl(SingerObject<GameSceneManager>.inst.curMap) + GameSettingList.inst.list[0].box_IncLv);
@@ -189,7 +189,7 @@ public class Page_Fixed : Page_FixedAutoProduce
     public void AdsCallBack()
     {
         CacheDate.instance.adsType = CacheDate.AdsType.Null;
-        GetAward(_i);
+        GetAward(_awardIndex);
         Hide();
     }
 
