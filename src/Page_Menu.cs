@@ -20,7 +20,7 @@ public class Page_Menu : Page_MenuAutoProduce {
 	/// Sprite names are this prefix plus the tab name, followed by "01" for the idle state or "02"
 	/// for the selected state. For example, "ui_main_button_shop02".
 	/// </summary>
-	private string _s = "ui_main_button_";
+	private string _spritePrefix = "ui_main_button_";
 	private List<UISprite> spriteList = new List<UISprite>();
 	public Type type = Type.none;
 	#region 单例
@@ -151,10 +151,10 @@ public class Page_Menu : Page_MenuAutoProduce {
 	/// </summary>
 	private void UpdateSprite(Type _type) {
 		if(type!=Type.none && type!=Type.buy) {
-			SetSprite(spriteList[(int)type],_s+type.ToString()+"01");
+			SetSprite(spriteList[(int)type],_spritePrefix+type.ToString()+"01");
 		}
 		if(_type!=Type.buy) {
-			SetSprite(spriteList[(int)_type],_s+_type.ToString()+"02");
+			SetSprite(spriteList[(int)_type],_spritePrefix+_type.ToString()+"02");
 		}
 		type = _type;
 	}
@@ -165,10 +165,10 @@ public class Page_Menu : Page_MenuAutoProduce {
 	/// </summary>
 	private void Init() {
 		Task.GetComponent<UIButton>().isEnabled = SingerObject<LevelUnlockMananger>.inst.IsUnlock(LevelUnlockMananger.UnlockFunction.Achievement,SingerObject<GameSceneManager>.inst.GetMapMaxLvl());
-		SetSprite(SpeedSprite,_s+"speed01");
-		SetSprite(BuySprite,_s+"buy01");
-		SetSprite(ShopSprite,_s+"shop01");
-		SetSprite(UpgradeSprite,_s+"upgrade01");
+		SetSprite(SpeedSprite,_spritePrefix+"speed01");
+		SetSprite(BuySprite,_spritePrefix+"buy01");
+		SetSprite(ShopSprite,_spritePrefix+"shop01");
+		SetSprite(UpgradeSprite,_spritePrefix+"upgrade01");
 	}
 	/// <summary>
 	/// Called when a tab page closes. Closing the shop also clears the upgrade highlight, because
@@ -177,13 +177,13 @@ public class Page_Menu : Page_MenuAutoProduce {
 	/// </summary>
 	public void CloseWindows(Type _type) {
 		switch(_type) {
-			case Type.task: SetSprite(TaskSprite,_s+"task01");break;
-			case Type.speed: SetSprite(SpeedSprite, _s + "speed01"); break;
+			case Type.task: SetSprite(TaskSprite,_spritePrefix+"task01");break;
+			case Type.speed: SetSprite(SpeedSprite, _spritePrefix + "speed01"); break;
 			case Type.shop: 
-				SetSprite(ShopSprite, _s + "shop01"); 
-				SetSprite(UpgradeSprite, _s + "upgrade01"); 
+				SetSprite(ShopSprite, _spritePrefix + "shop01"); 
+				SetSprite(UpgradeSprite, _spritePrefix + "upgrade01"); 
 				break;
-			case Type.upgrade: SetSprite(UpgradeSprite, _s + "upgrade01"); break;
+			case Type.upgrade: SetSprite(UpgradeSprite, _spritePrefix + "upgrade01"); break;
 			default : break;
 		}
 		type = Type.none;
