@@ -17,7 +17,7 @@ public class Page_NewRole : Page_NewRoleAutoProduce
     /// </summary>
     private int[] twoIcon = { -105, 105 };
     private int oneIcon = 0;
-    private int y = -350;
+    private int iconY = -350;
     public const string OnShowUnlockFunc = "OnShowUnlockFunc";
     public const string OnClosePage_NewRole = "OnClosePage_NewRole";
     private int _level = 1;
@@ -195,8 +195,8 @@ public class Page_NewRole : Page_NewRoleAutoProduce
                 Icon2.SetActive(true);
                 ShowData(_iconList[0], Icon1);
                 ShowData(_iconList[1], Icon2);
-                Icon1.transform.localPosition = new Vector3(twoIcon[0], y, 0);
-                Icon2.transform.localPosition = new Vector3(twoIcon[1], y, 0);
+                Icon1.transform.localPosition = new Vector3(twoIcon[0], iconY, 0);
+                Icon2.transform.localPosition = new Vector3(twoIcon[1], iconY, 0);
                 UtilsNGUI.PlayTween(Icon1.gameObject.GetComponent<TweenScale>());
                 UtilsNGUI.PlayTween(Icon2.gameObject.GetComponent<TweenScale>());
             }
@@ -205,7 +205,7 @@ public class Page_NewRole : Page_NewRoleAutoProduce
                 Icon1.SetActive(true);
                 Icon2.SetActive(false);
                 ShowData(_iconList[0], Icon1);
-                Icon1.transform.localPosition = new Vector3(oneIcon, y, 0);
+                Icon1.transform.localPosition = new Vector3(oneIcon, iconY, 0);
                 UtilsNGUI.PlayTween(Icon1.gameObject.GetComponent<TweenScale>());
             }
         }
