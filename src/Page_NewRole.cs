@@ -108,7 +108,7 @@ public class Page_NewRole : Page_NewRoleAutoProduce
         {
             if (icon != null)
             {
-                if (icon.UnlockId == 3 || icon.UnlockId == 5)
+                if (icon.UnlockId == (int)LevelUnlockMananger.UnlockFunction.Rank || icon.UnlockId == (int)LevelUnlockMananger.UnlockFunction.LuckSpin)
                 {
                     Vector3 pos;
                     if (ind == 0)
