@@ -229,17 +229,17 @@ public class Page_Rank : Page_RankAutoProduce
     void TestRank()
     {
         Tools_JsonUtility.instance.GetRankingListInfo = new RankingList();
-        RankingList l = new RankingList();
-        List<RankingListInfo> d = new List<RankingListInfo>();
+        RankingList ranking = new RankingList();
+        List<RankingListInfo> infos = new List<RankingListInfo>();
         for (int i = 1; i < 6; i++)
         {
-            RankingListInfo f = new RankingListInfo();
-            f.no = i.ToString();
-            f.scorevalue = i.ToString();
-            f.picture = testUrl[i - 1];
-            d.Add(f);
+            RankingListInfo info = new RankingListInfo();
+            info.no = i.ToString();
+            info.scorevalue = i.ToString();
+            info.picture = testUrl[i - 1];
+            infos.Add(info);
         }
-        l.rankingLists = d;
-        Tools_JsonUtility.instance.GetRankingListInfo = l;
+        ranking.rankingLists = infos;
+        Tools_JsonUtility.instance.GetRankingListInfo = ranking;
     }
 }
