@@ -30,8 +30,8 @@ public class Page_Shop : Page_ShopAutoProduce
 		{
 			if (_inst == null)
 			{
-				GameObject original = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath);
-				_inst = original.AddComponent<Page_Shop>();
+				GameObject go = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath);
+				_inst = go.AddComponent<Page_Shop>();
 			}
 			return _inst;
 		}
@@ -78,8 +78,8 @@ public class Page_Shop : Page_ShopAutoProduce
 		{
 			// The item's name is set to the unit id so the buy button can read it back from its
 			// parent's name.
-			int num = UtilsObjectTransform.TransformObj<object, int>(obj);
-			it.name = num.ToString();
+			int id = UtilsObjectTransform.TransformObj<object, int>(obj);
+			it.name = id.ToString();
 			it.GetCustomObj<CKButton>("btn").OnClick = delegate(GameObject go)
 			{
 				BuyRole(int.Parse(go.transform.parent.name));
@@ -91,8 +91,8 @@ public class Page_Shop : Page_ShopAutoProduce
 			};
 			// roleD is rebuilt in DoShow; Add throws if the same id is displayed twice before that
 			// reset.
-			roleD.Add(num, it);
-			InitRole(it, num);
+			roleD.Add(id, it);
+			InitRole(it, id);
 		};
 	}
 
@@ -140,12 +140,12 @@ public class Page_Shop : Page_ShopAutoProduce
 		}
 	}
 
-	private void BuyCallBack(SceneThingManager.BigMapType bmt, int i)
+	private void BuyCallBack(SceneThingManager.BigMapType bmt, int id)
 	{
-		Money buyMoney = SingerObject<CTBuyManager>.inst.GetBuyMoney(SingerObject<GameSceneManager>.inst.curMap, i);
+		Money buyMoney = SingerObject<CTBuyManager>.inst.GetBuyMoney(SingerObject<GameSceneManager>.inst.curMap, id);
 		SLongMoneyManager.MoneyType moneyType = (SLongMoneyManager.MoneyType)buyMoney.moneyType;
 		// List index is id minus one, matching the order built in DoShow.
-		InitRole(roleView.GetListItem(i - 1), i);
+		InitRole(roleView.GetListItem(id - 1), id);
 	}
 
 	private void InitRole(ListItem it, int id)
