@@ -18,8 +18,8 @@ public class Page_Skill : Page_SkillAutoProduce
 		{
 			if (_inst == null)
 			{
-				GameObject original = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath);
-				_inst = original.AddComponent<Page_Skill>();
+				GameObject go = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath);
+				_inst = go.AddComponent<Page_Skill>();
 			}
 			return _inst;
 		}
@@ -79,8 +79,8 @@ public class Page_Skill : Page_SkillAutoProduce
 		// Collected once at init for the current map; the page assumes at least two skills,
 		// indexing 0 and 1.
 		skillValue = new List<int>();
-		SkillManager.SkillType[] array = Enum.GetValues(typeof(SkillManager.SkillType)) as SkillManager.SkillType[];
-		foreach (SkillManager.SkillType skillType in array)
+		SkillManager.SkillType[] skillTypes = Enum.GetValues(typeof(SkillManager.SkillType)) as SkillManager.SkillType[];
+		foreach (SkillManager.SkillType skillType in skillTypes)
 		{
 			// Enum value 0 is skipped, and only skills that exist on this map are kept.
 			if (skillType != 0 && SingerObject<SceneThingManager>.inst.skillManagers[(int)SingerObject<GameSceneManager>.inst.curMap].GetSkill(skillType) != null)
