@@ -25,8 +25,8 @@ public class Page_Daily : Page_DailyAutoProduce
             // caller shares this one instance.
             if (_inst == null)
             {
-                var tmp = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
-                _inst = tmp.AddComponent<Page_Daily>();
+                var go = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
+                _inst = go.AddComponent<Page_Daily>();
             }
             return _inst;
         }

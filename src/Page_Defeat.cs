@@ -19,8 +19,8 @@ public class Page_Defeat : Page_DefeatAutoProduce
         {
             if (_inst == null)
             {
-                var tmp = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
-                _inst = tmp.AddComponent<Page_Defeat>();
+                var go = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
+                _inst = go.AddComponent<Page_Defeat>();
             }
             return _inst;
         }

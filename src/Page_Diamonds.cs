@@ -28,8 +28,8 @@ public class Page_Diamonds : Page_DiamondsAutoProduce
         {
             if (_inst == null)
             {
-                var tmp = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
-                _inst = tmp.AddComponent<Page_Diamonds>();
+                var go = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
+                _inst = go.AddComponent<Page_Diamonds>();
             }
             return _inst;
         }

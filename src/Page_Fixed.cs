@@ -23,8 +23,8 @@ public class Page_Fixed : Page_FixedAutoProduce
         {
             if (_inst == null)
             {
-                var tmp = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
-                _inst = tmp.AddComponent<Page_Fixed>();
+                var go = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
+                _inst = go.AddComponent<Page_Fixed>();
             }
             return _inst;
         }

@@ -24,8 +24,8 @@ public class Page_Task : Page_TaskAutoProduce
         {
             if (_inst == null)
             {
-                var tmp = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
-                _inst = tmp.AddComponent<Page_Task>();
+                var go = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
+                _inst = go.AddComponent<Page_Task>();
             }
             return _inst;
         }

@@ -26,8 +26,8 @@ public class Page_Tips : Page_TipsAutoProduce
         {
             if (_inst == null)
             {
-                var tmp = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
-                _inst = tmp.AddComponent<Page_Tips>();
+                var go = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
+                _inst = go.AddComponent<Page_Tips>();
             }
             return _inst;
         }
