@@ -130,7 +130,7 @@ public class Page_Shop : Page_ShopAutoProduce
 		Money buyMoney = SingerObject<CTBuyManager>.inst.GetBuyMoney(SingerObject<GameSceneManager>.inst.curMap, id);
 		// Only money type 1 checks funds before buying; other types go straight to Buy, which is
 		// left to decide.
-		if (buyMoney.moneyType == 1 && !SingerObject<SLongMoneyManager>.inst.IsEnoughMoney(buyMoney.moneyValue, (SLongMoneyManager.MoneyType)buyMoney.moneyType))
+		if (buyMoney.moneyType == (int)SLongMoneyManager.MoneyType.Diamond && !SingerObject<SLongMoneyManager>.inst.IsEnoughMoney(buyMoney.moneyValue, (SLongMoneyManager.MoneyType)buyMoney.moneyType))
 		{
 			Page_Diamonds.inst.Show();
 		}
@@ -142,8 +142,6 @@ public class Page_Shop : Page_ShopAutoProduce
 
 	private void BuyCallBack(SceneThingManager.BigMapType bmt, int id)
 	{
-		Money buyMoney = SingerObject<CTBuyManager>.inst.GetBuyMoney(SingerObject<GameSceneManager>.inst.curMap, id);
-		SLongMoneyManager.MoneyType moneyType = (SLongMoneyManager.MoneyType)buyMoney.moneyType;
 		// List index is id minus one, matching the order built in DoShow.
 		InitRole(roleView.GetListItem(id - 1), id);
 	}
@@ -161,7 +159,7 @@ public class Page_Shop : Page_ShopAutoProduce
 		SetText(it.GetCustomObj<UILabel>("speedLab"), SingerObject<LanguageManager>.inst.GetTxt(it.GetCustomObj<LanguageComponent>("speedLan").key));
 		// Reset to opaque white first because the locked state darkens the sprite to black and
 		// items are reused.
-		it.GetCustomObj<UISprite>("role").color = (Color)new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
+		it.GetCustomObj<UISprite>("role").color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
 		switch (moneyType)
 		{
 		// Locked and unknown units show a disabled gray button; only Unknown hides the unit as a
@@ -171,7 +169,7 @@ public class Page_Shop : Page_ShopAutoProduce
 			SetSprite(it.GetCustomObj<UISprite>("type"), "ui_common_icon_Lock");
 			SetText(it.GetCustomObj<UILabel>("money"), "???");
 			it.GetCustomObj<UILabel>("money").effectColor = UIUtils.HexToColor("42404EFF");
-			it.GetCustomObj<UISprite>("role").color = (Color)new Color32(0, 0, 0, byte.MaxValue);
+			it.GetCustomObj<UISprite>("role").color = new Color32(0, 0, 0, byte.MaxValue);
 			it.GetCustomObj<BoxCollider>("boxc").enabled = false;
 			break;
 		case SLongMoneyManager.MoneyType.Unlock:
