@@ -82,8 +82,8 @@ public class Page_Skill : Page_SkillAutoProduce
 		SkillManager.SkillType[] skillTypes = Enum.GetValues(typeof(SkillManager.SkillType)) as SkillManager.SkillType[];
 		foreach (SkillManager.SkillType skillType in skillTypes)
 		{
-			// Enum value 0 is skipped, and only skills that exist on this map are kept.
-			if (skillType != 0 && SingerObject<SceneThingManager>.inst.skillManagers[(int)SingerObject<GameSceneManager>.inst.curMap].GetSkill(skillType) != null)
+			// None (enum value 0) is skipped, and only skills that exist on this map are kept.
+			if (skillType != SkillManager.SkillType.None && SingerObject<SceneThingManager>.inst.skillManagers[(int)SingerObject<GameSceneManager>.inst.curMap].GetSkill(skillType) != null)
 			{
 				skillValue.Add((int)skillType);
 			}
