@@ -235,10 +235,10 @@ public class GameWindow:GameWindowAutoProduce
 		}
 	}
 
-	void ShowActor(int ind, bool flag)
+	void ShowActor(int ind, bool show)
 	{
 		ListItem it = actorView.GetListItem(ind);
-		UtilsGameObject.SetActive(it, flag);
+		UtilsGameObject.SetActive(it, show);
 	}
 
 	void ResetPos(GameObject go, int ind, PosManager _posManager = null)
@@ -285,19 +285,19 @@ public class GameWindow:GameWindowAutoProduce
 
 	private void ShowLockUI(LevelUnlockMananger.UnlockFunction func)
 	{
-		bool flag = SingerObject<GameSceneManager>.inst.IsUnlockFunction(func);
+		bool isUnlocked = SingerObject<GameSceneManager>.inst.IsUnlockFunction(func);
 		switch(func)
 		{
 			case LevelUnlockMananger.UnlockFunction.LuckSpin:
-				UtilsGameObject.SetActive(btn_spin, flag);
+				UtilsGameObject.SetActive(btn_spin, isUnlocked);
 				break;
 			case LevelUnlockMananger.UnlockFunction.Rank:
-				UtilsGameObject.SetActive(btn_rank, flag);
+				UtilsGameObject.SetActive(btn_rank, isUnlocked);
 				break;
 			case LevelUnlockMananger.UnlockFunction.TimeTool:
 				break;
 			case LevelUnlockMananger.UnlockFunction.Achievement:
-				btn_achievement.isEnabled = flag;
+				btn_achievement.isEnabled = isUnlocked;
 				UtilsGameObject.SetActive(btn_daily, true);
 				break;
 		}
@@ -624,8 +624,8 @@ public class GameWindow:GameWindowAutoProduce
 					}
 				}
 
-				bool flag = SingerObject<GameSceneManager>.inst.IsUnlockFunction(LevelUnlockMananger.UnlockFunction.Achievement);
-				UtilsGameObject.SetActive(redPointTask, SingerObject<TaskManager>.inst.HasCanGetAwardTask() && flag);
+				bool achievementUnlocked = SingerObject<GameSceneManager>.inst.IsUnlockFunction(LevelUnlockMananger.UnlockFunction.Achievement);
+				UtilsGameObject.SetActive(redPointTask, SingerObject<TaskManager>.inst.HasCanGetAwardTask() && achievementUnlocked);
 				UtilsGameObject.SetActive(redPointDaily, CacheDate.instance.HaveCompleted());
 				UtilsGameObject.SetActive(redPointShop, canShowShopRedP());
 			}
@@ -809,7 +809,7 @@ public class GameWindow:GameWindowAutoProduce
 			}
 		};
 
-		SingerMonoObject<BattleManager>.inst.OnEnterBattle = (battle, flag) =>
+		SingerMonoObject<BattleManager>.inst.OnEnterBattle = (battle, isChangeBmt) =>
 		{
 			if(battle.isBossBattle)
 			{
@@ -847,14 +847,14 @@ public class GameWindow:GameWindowAutoProduce
 
 		};
 
-		SingerMonoObject<BattleManager>.inst.OnBattleEnd = (battle, flag) =>
+		SingerMonoObject<BattleManager>.inst.OnBattleEnd = (battle, isWin) =>
 		{
 			freshBossHp();
 
 			UtilsGameObject.SetActive(enemyAni, false);
 			if(battle.isBossBattle)
 			{
-				if(flag)
+				if(isWin)
 				{
 					UtilsGameObject.SetActive(enemyAni, true);
 					enemyAni.Play("dead");
@@ -1883,9 +1883,9 @@ public class GameWindow:GameWindowAutoProduce
 	/// <summary>
 	/// When the app resumes, any drag cut short by the pause is cleared.
 	/// </summary>
-	void OnApplicationPause(bool flag)
+	void OnApplicationPause(bool pause)
 	{
-		if(!flag)
+		if(!pause)
 		{
 			ResetDragger();
 		}
