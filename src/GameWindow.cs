@@ -885,10 +885,9 @@ public class GameWindow:GameWindowAutoProduce
 				else
 				{
 					SingerObject<ShakeManager>.inst.Shake();
-					bool isSec = SingerMonoObject<BattleManager>.inst.isSecond;
 					// A first boss defeat opens the defeat page; when isSecond is set, play goes
 					// straight back to a normal battle on the current map instead.
-					if(!isSec)
+					if(!SingerMonoObject<BattleManager>.inst.isSecond)
 					{
 						Page_Defeat.inst.Show();
 					}
