@@ -270,7 +270,7 @@ public class GameWindow:GameWindowAutoProduce
 	{
 		// This walks the first twelve UnlockFunction values by casting each integer, so it relies
 		// on those values being 0 to 11 in order; ShowLockUI only acts on the ones it lists.
-		for(int i = 0, cnt = 12; i < cnt; i++)
+		for(int i = 0, cnt = (int)LevelUnlockMananger.UnlockFunction.Max; i < cnt; i++)
 		{
 			ShowLockUI((LevelUnlockMananger.UnlockFunction)i);
 		}
@@ -1849,9 +1849,7 @@ public class GameWindow:GameWindowAutoProduce
 		// Maps a battle level to a scene id from 1 to maxScene; for example, with maxScene at 10,
 		// level 23 gives 3 and level 20 gives 10, not 0.
 		int sid = lvl % maxScene;
-		// The fallback is written as 10 rather than maxScene, so the two have to be changed
-		// together.
-		sid = sid == 0 ? 10 : sid;
+		sid = sid == 0 ? maxScene : sid;
 		return sid;
 	}
 
