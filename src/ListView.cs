@@ -49,7 +49,7 @@ public class ListView : MonoBehaviour
         }
         for (int i = 0; i < count; i++)
         {
-            UtilsEvent.Excute(OnDisplayItemEvent, items[i], (object)datas[i]);
+            UtilsEvent.Excute(OnDisplayItemEvent, items[i], datas[i]);
         }
     }
 
