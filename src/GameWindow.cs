@@ -1243,7 +1243,7 @@ public class GameWindow:GameWindowAutoProduce
 			ShowActor(ind, true);
 			if(sceneInd != -1)
 			{
-				long toMilliSecond = UtilsTime.GetNowSecond() - CTProjectEntry.inst.setupTime;
+				long secondsSinceSetup = UtilsTime.GetNowSecond() - CTProjectEntry.inst.setupTime;
 			}
 			insertRule.ShowInsert();
 		};
