@@ -63,12 +63,12 @@ public class GuideExtendsWrap
     public static bool DropEgg(TableGuide gStep)
     {
         // Defaults to 1 when the field is empty or does not parse.
-        int tys = 1;
-        if (!int.TryParse(gStep.handle_value1, out tys))
+        int lvl = 1;
+        if (!int.TryParse(gStep.handle_value1, out lvl))
         {
-            tys = 1;
+            lvl = 1;
         }
-        SceneAndIndex _scene = SingerObject<GameSceneManager>.inst.ProduceNewThing(tys, true, false);
+        SceneAndIndex _scene = SingerObject<GameSceneManager>.inst.ProduceNewThing(lvl, true, false);
         if (_scene != null)
         {
             // The produced thing goes straight back to the pool, so this only reports whether
