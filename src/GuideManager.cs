@@ -241,11 +241,11 @@ public class GuideManager : SingerObject<GuideManager>
         }
     }
 
-    public void CheckTriggerGuide(GuideType.TriggerType tt, string t1 = "", string t2 = "")
+    public void CheckTriggerGuide(GuideType.TriggerType triggerType, string trigger1 = "", string trigger2 = "")
     {
         if (trigger != null)
         {
-            trigger.CheckTriggerGuide(tt, t1, t2);
+            trigger.CheckTriggerGuide(triggerType, trigger1, trigger2);
         }
     }
 
