@@ -235,10 +235,10 @@ public class GameWindow:GameWindowAutoProduce
 		}
 	}
 
-	void ShowActor(int ind, bool flag)
+	void ShowActor(int ind, bool show)
 	{
 		ListItem it = actorView.GetListItem(ind);
-		UtilsGameObject.SetActive(it, flag);
+		UtilsGameObject.SetActive(it, show);
 	}
 
 	void ResetPos(GameObject go, int ind, PosManager _posManager = null)
@@ -270,7 +270,7 @@ public class GameWindow:GameWindowAutoProduce
 	{
 		// This walks the first twelve UnlockFunction values by casting each integer, so it relies
 		// on those values being 0 to 11 in order; ShowLockUI only acts on the ones it lists.
-		for(int i = 0, cnt = 12; i < cnt; i++)
+		for(int i = 0, cnt = (int)LevelUnlockMananger.UnlockFunction.Max; i < cnt; i++)
 		{
 			ShowLockUI((LevelUnlockMananger.UnlockFunction)i);
 		}
@@ -285,19 +285,19 @@ public class GameWindow:GameWindowAutoProduce
 
 	private void ShowLockUI(LevelUnlockMananger.UnlockFunction func)
 	{
-		bool flag = SingerObject<GameSceneManager>.inst.IsUnlockFunction(func);
+		bool isUnlocked = SingerObject<GameSceneManager>.inst.IsUnlockFunction(func);
 		switch(func)
 		{
 			case LevelUnlockMananger.UnlockFunction.LuckSpin:
-				UtilsGameObject.SetActive(btn_spin, flag);
+				UtilsGameObject.SetActive(btn_spin, isUnlocked);
 				break;
 			case LevelUnlockMananger.UnlockFunction.Rank:
-				UtilsGameObject.SetActive(btn_rank, flag);
+				UtilsGameObject.SetActive(btn_rank, isUnlocked);
 				break;
 			case LevelUnlockMananger.UnlockFunction.TimeTool:
 				break;
 			case LevelUnlockMananger.UnlockFunction.Achievement:
-				btn_achievement.isEnabled = flag;
+				btn_achievement.isEnabled = isUnlocked;
 				UtilsGameObject.SetActive(btn_daily, true);
 				break;
 		}
@@ -624,8 +624,8 @@ public class GameWindow:GameWindowAutoProduce
 					}
 				}
 
-				bool flag = SingerObject<GameSceneManager>.inst.IsUnlockFunction(LevelUnlockMananger.UnlockFunction.Achievement);
-				UtilsGameObject.SetActive(redPointTask, SingerObject<TaskManager>.inst.HasCanGetAwardTask() && flag);
+				bool achievementUnlocked = SingerObject<GameSceneManager>.inst.IsUnlockFunction(LevelUnlockMananger.UnlockFunction.Achievement);
+				UtilsGameObject.SetActive(redPointTask, SingerObject<TaskManager>.inst.HasCanGetAwardTask() && achievementUnlocked);
 				UtilsGameObject.SetActive(redPointDaily, CacheDate.instance.HaveCompleted());
 				UtilsGameObject.SetActive(redPointShop, canShowShopRedP());
 			}
@@ -809,7 +809,7 @@ public class GameWindow:GameWindowAutoProduce
 			}
 		};
 
-		SingerMonoObject<BattleManager>.inst.OnEnterBattle = (battle, flag) =>
+		SingerMonoObject<BattleManager>.inst.OnEnterBattle = (battle, isChangeBmt) =>
 		{
 			if(battle.isBossBattle)
 			{
@@ -847,14 +847,14 @@ public class GameWindow:GameWindowAutoProduce
 
 		};
 
-		SingerMonoObject<BattleManager>.inst.OnBattleEnd = (battle, flag) =>
+		SingerMonoObject<BattleManager>.inst.OnBattleEnd = (battle, isWin) =>
 		{
 			freshBossHp();
 
 			UtilsGameObject.SetActive(enemyAni, false);
 			if(battle.isBossBattle)
 			{
-				if(flag)
+				if(isWin)
 				{
 					UtilsGameObject.SetActive(enemyAni, true);
 					enemyAni.Play("dead");
@@ -885,10 +885,9 @@ public class GameWindow:GameWindowAutoProduce
 				else
 				{
 					SingerObject<ShakeManager>.inst.Shake();
-					bool isSec = SingerMonoObject<BattleManager>.inst.isSecond;
 					// A first boss defeat opens the defeat page; when isSecond is set, play goes
 					// straight back to a normal battle on the current map instead.
-					if(!isSec)
+					if(!SingerMonoObject<BattleManager>.inst.isSecond)
 					{
 						Page_Defeat.inst.Show();
 					}
@@ -1244,7 +1243,7 @@ public class GameWindow:GameWindowAutoProduce
 			ShowActor(ind, true);
 			if(sceneInd != -1)
 			{
-				long toMilliSecond = UtilsTime.GetNowSecond() - CTProjectEntry.inst.setupTime;
+				long secondsSinceSetup = UtilsTime.GetNowSecond() - CTProjectEntry.inst.setupTime;
 			}
 			insertRule.ShowInsert();
 		};
@@ -1850,9 +1849,7 @@ public class GameWindow:GameWindowAutoProduce
 		// Maps a battle level to a scene id from 1 to maxScene; for example, with maxScene at 10,
 		// level 23 gives 3 and level 20 gives 10, not 0.
 		int sid = lvl % maxScene;
-		// The fallback is written as 10 rather than maxScene, so the two have to be changed
-		// together.
-		sid = sid == 0 ? 10 : sid;
+		sid = sid == 0 ? maxScene : sid;
 		return sid;
 	}
 
@@ -1883,9 +1880,9 @@ public class GameWindow:GameWindowAutoProduce
 	/// <summary>
 	/// When the app resumes, any drag cut short by the pause is cleared.
 	/// </summary>
-	void OnApplicationPause(bool flag)
+	void OnApplicationPause(bool pause)
 	{
-		if(!flag)
+		if(!pause)
 		{
 			ResetDragger();
 		}
