@@ -93,11 +93,11 @@ public class BattleManager : SingerMonoObject<BattleManager>
 			{
 				return -1;
 			}
-			for (int num = 0; num < curFigther.Count; num++)
+			for (int i = 0; i < curFigther.Count; i++)
 			{
-				if (curFigther[num] == null)
+				if (curFigther[i] == null)
 				{
-					return num;
+					return i;
 				}
 			}
 			return -1;
@@ -159,12 +159,12 @@ public class BattleManager : SingerMonoObject<BattleManager>
 			{
 				battleActorList.actors = new List<BattleActor>();
 			}
-			List<BattleActor> list = new List<BattleActor>();
+			List<BattleActor> slots = new List<BattleActor>();
 			for (int j = 0; j < battlePosCount; j++)
 			{
-				list.Add(null);
+				slots.Add(null);
 			}
-			figthers.Add(list);
+			figthers.Add(slots);
 			// Saved actors go back into their own slot; a saved battleIndex at or beyond
 			// battlePosCount would throw here.
 			UtilsCollections.ListDoSomething(battleActorList.actors, delegate(BattleActor act, int ind)
@@ -218,18 +218,18 @@ public class BattleManager : SingerMonoObject<BattleManager>
 			bossIsFigthed[bmt] = 0;
 			bossIsKilled[bmt] = 0;
 		}
-		int num = curTimes[curBimMap];
+		int enemyIndex = curTimes[curBimMap];
 		// A wave index past this level's enemy list wraps back to the first enemy.
-		if (num >= BattleWrap.inst.GetEnemyCount(lvl))
+		if (enemyIndex >= BattleWrap.inst.GetEnemyCount(lvl))
 		{
-			num = (curTimes[curBimMap] = 0);
+			enemyIndex = (curTimes[curBimMap] = 0);
 		}
 		// Skill battles use their own counter instead of the wave index.
 		if (_battleType == BattleType.Skill)
 		{
-			num = skillBossIndex[curBimMap];
+			enemyIndex = skillBossIndex[curBimMap];
 		}
-		curBattle.StartBattle(curBimMap, num, lvl, bossBattle, _battleType);
+		curBattle.StartBattle(curBimMap, enemyIndex, lvl, bossBattle, _battleType);
 		UtilsEvent.Excute(OnEnterBattle, curBattle, isChangeBmt);
 		BattleWrap.inst.EnterBattle(curBimMap);
 	}
@@ -519,8 +519,7 @@ public class BattleManager : SingerMonoObject<BattleManager>
 		{
 			return true;
 		}
-		bool flag = curBattle == null || curBattle.IsEnd;
-		if (flag)
+		if (curBattle == null || curBattle.IsEnd)
 		{
 			return true;
 		}
