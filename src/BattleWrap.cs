@@ -62,9 +62,9 @@ public class BattleWrap : SingerObject<BattleWrap>
 				// waves; a level with a single row has no waves.
 				UtilsCollections.DicDoSomething(actorsEmenyHasBossBattle, delegate(int k, List<BattleActor> v)
 				{
-					BattleActor value = v[v.Count - 1];
-					v.Remove(value);
-					actorsBoss[k] = value;
+					BattleActor boss = v[v.Count - 1];
+					v.Remove(boss);
+					actorsBoss[k] = boss;
 				});
 				BattleLvlManager.inst.Init(actorsEmenyHasBossBattle);
 			}
@@ -82,13 +82,13 @@ public class BattleWrap : SingerObject<BattleWrap>
 			SceneThingManager.inst.HasBattle = true;
 			SceneThingManager.inst.IsInBattle = delegate(SceneThingManager.BigMapType bmt, SceneThingManager.SmallSceneType sst, int ind)
 			{
-				List<BattleActor> byIndex = UtilsCollections.GetByIndex(BattleManager.inst.figthers, (int)bmt);
-				if (byIndex != null)
+				List<BattleActor> mapFighters = UtilsCollections.GetByIndex(BattleManager.inst.figthers, (int)bmt);
+				if (mapFighters != null)
 				{
-					int num = (int)sst;
-					for (int i = 0; i < byIndex.Count; i++)
+					int scene = (int)sst;
+					for (int i = 0; i < mapFighters.Count; i++)
 					{
-						if (byIndex[i] != null && byIndex[i].smallScene == num && byIndex[i].index == ind)
+						if (mapFighters[i] != null && mapFighters[i].smallScene == scene && mapFighters[i].index == ind)
 						{
 							return true;
 						}
@@ -103,8 +103,8 @@ public class BattleWrap : SingerObject<BattleWrap>
 				if (actorsEmenyHasBossBattle.ContainsKey(lvl))
 				{
 					// This reads the current map's counter, not that of any particular level.
-					int num = BattleManager.inst.curTimes[BattleManager.inst.curBimMap];
-					return num >= actorsEmenyHasBossBattle[lvl].Count;
+					int wave = BattleManager.inst.curTimes[BattleManager.inst.curBimMap];
+					return wave >= actorsEmenyHasBossBattle[lvl].Count;
 				}
 				return false;
 			};
@@ -197,13 +197,13 @@ public class BattleWrap : SingerObject<BattleWrap>
 		BattleActor battleActor = new BattleActor();
 		if (ta != null)
 		{
-			float result = 0f;
+			float hp = 0f;
 			// An unparseable number becomes 0, so that stat becomes zero times the unit.
-			float.TryParse(ta.hp, out result);
-			battleActor.MaxHp = (battleActor.Hp = SLongNumberCalculator.multiply(SLongUnitTransform.inst.GetUnitIntFormat(ta.hp_unit), result));
-			float result2 = 0f;
-			float.TryParse(ta.skill_point, out result2);
-			battleActor.Sp = SLongNumberCalculator.multiply(SLongUnitTransform.inst.GetUnitIntFormat(ta.skill_point_unit), result2);
+			float.TryParse(ta.hp, out hp);
+			battleActor.MaxHp = (battleActor.Hp = SLongNumberCalculator.multiply(SLongUnitTransform.inst.GetUnitIntFormat(ta.hp_unit), hp));
+			float skillPoint = 0f;
+			float.TryParse(ta.skill_point, out skillPoint);
+			battleActor.Sp = SLongNumberCalculator.multiply(SLongUnitTransform.inst.GetUnitIntFormat(ta.skill_point_unit), skillPoint);
 			battleActor.AtkCd = ta.pass_time;
 			battleActor.id = ta.iconID;
 		}
@@ -217,10 +217,10 @@ public class BattleWrap : SingerObject<BattleWrap>
 
 	public int GetEnemyCount(int lvl)
 	{
-		List<BattleActor> byKey = UtilsCollections.GetByKey(actorsEmenyHasBossBattle, lvl);
-		if (byKey != null)
+		List<BattleActor> enemies = UtilsCollections.GetByKey(actorsEmenyHasBossBattle, lvl);
+		if (enemies != null)
 		{
-			return byKey.Count;
+			return enemies.Count;
 		}
 		return 0;
 	}
