@@ -277,8 +277,8 @@ public class GameSceneManager : SingerObject<GameSceneManager>
                     //产稀有宝箱
                     if (IsUnlockFunction(LevelUnlockMananger.UnlockFunction.RareBox) && rate < proRare && rareCd + rareSpace < UtilsTime.GetNowSecond())
                     {
-                        // -100000 appears to be a sentinel level that SceneThingManager handles.
-                        ret = SingerObject<SceneThingManager>.inst.ProduceNewThing(_bmt, -100000, false);
+                        // rareIdOffset is the sentinel level that SceneThingManager places as a rare egg.
+                        ret = SingerObject<SceneThingManager>.inst.ProduceNewThing(_bmt, SceneThingManager.rareIdOffset, false);
                         rareCd = UtilsTime.GetNowSecond();
                     }
                     //产物品升级
