@@ -21,9 +21,6 @@ public class ThingAnimationComponent : MonoBehaviour
     private AnimationState sp_state;
     private string spPrev = "";
     private int curRoleId = 0;
-    /// <summary>
-    /// Not read anywhere in this class.
-    /// </summary>
     private const int buyIdOffset = 1000;
     [Header("是否奖励宝箱")]
     public bool isAwardBox;
@@ -101,13 +98,13 @@ public class ThingAnimationComponent : MonoBehaviour
                 return;
             }
 
-            // -100000 is checked before the < -1000 range because it would otherwise fall into
-            // that range.
-            if (id == -100000)
+            // rareIdOffset is checked before the < -buyIdOffset range because it would otherwise
+            // fall into that range.
+            if (id == SceneThingManager.rareIdOffset)
             {
                 id = -3;
             }
-            else if (id < -1000)
+            else if (id < -buyIdOffset)
             {
                 id = -2;
             }
@@ -233,11 +230,11 @@ public class ThingAnimationComponent : MonoBehaviour
             return;
         }
 
-        if (id == -100000)
+        if (id == SceneThingManager.rareIdOffset)
         {
             id = -3;
         }
-        else if (id < -1000)
+        else if (id < -buyIdOffset)
         {
             id = -2;
         }
