@@ -36,19 +36,19 @@ public class ThingAnimationComponent : MonoBehaviour
         }
     }
     public int intData;
-    public void ToBattle(bool flag)
+    public void ToBattle(bool inBattle)
     {
-        UtilsGameObject.SetActive(battleGo, flag);
+        UtilsGameObject.SetActive(battleGo, inBattle);
         if (IsUseTempSp)
         {
-            UtilsGameObject.SetActive(tempSp, !flag);
+            UtilsGameObject.SetActive(tempSp, !inBattle);
         }
         else
         {
             // With id 0 (empty) the skeleton stays hidden whatever the battle flag is.
             if (curRoleId != 0)
             {
-                UtilsGameObject.SetActive(sp_animation, !flag);
+                UtilsGameObject.SetActive(sp_animation, !inBattle);
             }
         }
     }
