@@ -18,7 +18,7 @@ public class CombineTaskManager : SingerObject<CombineTaskManager>
 		List<Task> ts = TaskList.inst.list;
 		UtilsCollections.ListDoSomething(ts, delegate (Task t, int ind)
 		{
-			if (t.type != 0 && t.type != 24 && t.type != 22)
+			if (t.type != 0 && t.type != 24 && t.type != (int)Task.TaskType.KillBoss)
 			{
 				// When two tasks share a level, the later one in the list wins.
 				combineTasks[t.value2] = t;
