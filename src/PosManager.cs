@@ -42,17 +42,17 @@ public class PosManager : MonoBehaviour {
     }
 
     public DirComponent.DirType GetDir(int ind) {
-        DirComponent   trans = UtilsCollections.GetByIndex(dirs, ind);
-        if (trans != null) {
-            return trans.dir;
+        DirComponent   dirCom = UtilsCollections.GetByIndex(dirs, ind);
+        if (dirCom != null) {
+            return dirCom.dir;
         }
         return DirComponent.DirType.Left;
     }
 
     public int GetDepth(int ind) {
-        IntComponent   trans = UtilsCollections.GetByIndex(depth, ind);
-        if (trans != null) {
-            return trans.data;
+        IntComponent   depthCom = UtilsCollections.GetByIndex(depth, ind);
+        if (depthCom != null) {
+            return depthCom.data;
         }
         return 0;
     }
