@@ -99,7 +99,7 @@ public class SceneTypeComponent : MonoBehaviour {
     public void ResetGrid(int _type, int gridLvl) {
         int count = SingerObject<SceneThingManager>.inst.unlockGridLvl.GetUnlockCountByGridLvlIndex(gridLvl);
 
-        bool isS = false;
+        bool addPlaced = false;
         // The grid sprites take the atlas loaded in SetType, so SetType has to run before this is
         // called on its own.
         UtilsCollections.ListDoSomething(sp_grids, (g, ind) =>
@@ -111,9 +111,9 @@ public class SceneTypeComponent : MonoBehaviour {
             }
             else
             {
-                if (!isS)
+                if (!addPlaced)
                 {
-                    isS = true;
+                    addPlaced = true;
                     UtilsGameObject.SetActive(go_add, true);
                     go_add.position = g.transform.position;
                     go_add.localPosition += offset;
@@ -121,7 +121,7 @@ public class SceneTypeComponent : MonoBehaviour {
                 UtilsNGUI.SetSprite(g, string.Format(nameGridLock, _type));
             }
         });
-        if (!isS) {
+        if (!addPlaced) {
             UtilsGameObject.SetActive(go_add, false);
         }
     }
