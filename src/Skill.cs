@@ -86,11 +86,11 @@ public class Skill
         if (!IsMax())
         {
             this.moneyType = skills[curLvl].moneyType;
-            float tmp = 0;
-            float.TryParse(skills[curLvl].moneyValue, out tmp);
+            float amount = 0;
+            float.TryParse(skills[curLvl].moneyValue, out amount);
             // The price is the unit's value times the numeric amount; an unparsable amount becomes
             // 0.
-            this.moneyValue = SLongNumberCalculator.multiply(SingerObject<SLongUnitTransform>.inst.GetUnitIntFormat(skills[curLvl].unit),tmp);
+            this.moneyValue = SLongNumberCalculator.multiply(SingerObject<SLongUnitTransform>.inst.GetUnitIntFormat(skills[curLvl].unit),amount);
             this.nextValue = skills[curLvl + 1].value;
             this.nextUnit = skills[curLvl + 1].unit;
         }else{
