@@ -22,8 +22,8 @@ public class AutoOpenEggCtrl : CutDown
         eggs = new Dictionary<SceneThingManager.BigMapType, Dictionary<SceneThingManager.SmallSceneType, Dictionary<int, float>>>();
         // Only map type 0 and scene type 0 get tables; AddEgg with any other pair would throw a
         // missing-key exception.
-        int maxBigNum = 1;
-        int maxSmallNum = 1;
+        int maxBigNum = (int)SceneThingManager.BigMapType.Max;
+        int maxSmallNum = (int)SceneThingManager.SmallSceneType.Max;
         for (int i = 0; i < maxBigNum; i++)
         {
             eggs[(SceneThingManager.BigMapType)(i)] = new Dictionary<SceneThingManager.SmallSceneType, Dictionary<int, float>>();

@@ -22,7 +22,7 @@ public class BattleLvlManager : SingerObject<BattleLvlManager>
 		passStatus = new List<Dictionary<int, int>>();
 		// Only one map's pass table is loaded and saved; RecordPassLvl and IsPassLvl treat any
 		// other index as not present.
-		for (int mapCount = 1, i = 0; i < mapCount; i++)
+		for (int mapCount = (int)SceneThingManager.BigMapType.Max, i = 0; i < mapCount; i++)
 		{
 			passStatus.Add(UtilsTableData.GetIntIntDatasFromCache(PASS_LVL_SAVE_KEY + i));
 			// With nothing saved, every level known from the boss table starts as not passed (0).
@@ -90,7 +90,7 @@ public class BattleLvlManager : SingerObject<BattleLvlManager>
 
 	public void Save()
 	{
-		for (int mapCount = 1, i = 0; i < mapCount; i++)
+		for (int mapCount = (int)SceneThingManager.BigMapType.Max, i = 0; i < mapCount; i++)
 		{
 			UtilsTableData.SaveDatas(PASS_LVL_SAVE_KEY + i, passStatus[i]);
 		}

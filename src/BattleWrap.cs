@@ -78,7 +78,7 @@ public class BattleWrap : SingerObject<BattleWrap>
 				});
 			}
 			// Only one map is loaded.
-			BattleManager.inst.Init(1, game);
+			BattleManager.inst.Init((int)SceneThingManager.BigMapType.Max, game);
 			SceneThingManager.inst.HasBattle = true;
 			SceneThingManager.inst.IsInBattle = delegate(SceneThingManager.BigMapType bmt, SceneThingManager.SmallSceneType sst, int ind)
 			{

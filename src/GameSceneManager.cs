@@ -222,9 +222,8 @@ public class GameSceneManager : SingerObject<GameSceneManager>
             produceCd = new Dictionary<SceneThingManager.BigMapType, CutDownHasData>();
             var go = new UnityEngine.GameObject("ProduceThingCD");
             UnityEngine.GameObject.DontDestroyOnLoad(go);
-            // Only the first map type (index 0) gets a timer; raising this needs matching
-            // BigMapType values.
-            int length = 1;
+            // One timer per map type; BigMapType.Max is 1, so only index 0 gets one.
+            int length = (int)SceneThingManager.BigMapType.Max;
             for (int i = 0; i < length; i++)
             {
                 var cd = go.AddComponent<CutDownHasData>();
@@ -253,7 +252,7 @@ public class GameSceneManager : SingerObject<GameSceneManager>
             produceCdRandom = new Dictionary<SceneThingManager.BigMapType, RandomCDComponent>();
             var go = new UnityEngine.GameObject("ProduceThingCD");
             UnityEngine.GameObject.DontDestroyOnLoad(go);
-            int length = 1;
+            int length = (int)SceneThingManager.BigMapType.Max;
             for (int i = 0; i < length; i++)
             {
                 var cd = go.AddComponent<RandomCDComponent>();

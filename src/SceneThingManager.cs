@@ -75,7 +75,7 @@ public class SceneThingManager : SingerObject<SceneThingManager>
     {
         initConst();
         initGridLvl();
-        int bigMapTypeCount = 1;
+        int bigMapTypeCount = (int)BigMapType.Max;
         skillManagers = new List<SkillManager>();
         produceNewThingLvls = new List<int>();
         while (skillManagers.Count < bigMapTypeCount)
@@ -208,7 +208,7 @@ public class SceneThingManager : SingerObject<SceneThingManager>
 
     public BigMapType GetUnlockMaxBigMap()
     {
-        int count = 1;
+        int count = (int)BigMapType.Max;
         for (int i = 0; i < count; i++)
         {
             if (!IsUnlockBigMap((BigMapType)i))
@@ -667,7 +667,7 @@ public class SceneThingManager : SingerObject<SceneThingManager>
     {
         newThingCdLvls = UtilsTableData.GetIntListFromCache(Application.productName + SaveDataThingCDLvlKey);
         newThingCds = new List<float>();
-        int count = 1;
+        int count = (int)BigMapType.Max;
         while (newThingCdLvls.Count < count)
             newThingCdLvls.Add(0);
         newThingCdLvls.ListDoSomething((lvl, ind) =>
