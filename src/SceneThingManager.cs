@@ -384,14 +384,14 @@ public class SceneThingManager : SingerObject<SceneThingManager>
                 }
 
                 UtilsEvent.Excute(OnPosCountChange, bmt, sst, 1);
-                var obj = SingerObject<ObjectPoolManager>.inst.GetFromPool<SceneAndIndex>();
-                obj.sceneType = sst;
-                obj.index = i;
-                UtilsEvent.Excute(OnProduceNewThing, bmt, obj.sceneType, obj.index);
+                var cell = SingerObject<ObjectPoolManager>.inst.GetFromPool<SceneAndIndex>();
+                cell.sceneType = sst;
+                cell.index = i;
+                UtilsEvent.Excute(OnProduceNewThing, bmt, cell.sceneType, cell.index);
                 // Items made by a merge do not raise the "GetNewThing" event.
                 if (!isCombine)
                     SingerObject<EventDispatcher>.inst.DispatchEvent("GetNewThing", lvl);
-                return obj;
+                return cell;
             }
         }
         return null;
@@ -547,8 +547,8 @@ public class SceneThingManager : SingerObject<SceneThingManager>
             }
             else
             {
-                var obj = ProduceNewThing(bmt, newLvl, false, true);
-                if (obj != null)
+                var cell = ProduceNewThing(bmt, newLvl, false, true);
+                if (cell != null)
                 {
                     ts[index] = 0;
                     ts[otherIndex] = 0;
@@ -556,7 +556,7 @@ public class SceneThingManager : SingerObject<SceneThingManager>
                     // The enum arithmetic sst + 1 is valid here because newLvl falls in the
                     // following scene.
                     UtilsEvent.Excute(OnPosCountChange, bmt, sst + 1, 1);
-                    SingerObject<ObjectPoolManager>.inst.ReturnPool(obj);
+                    SingerObject<ObjectPoolManager>.inst.ReturnPool(cell);
                 }
                 else
                     return CombineType.Full;
