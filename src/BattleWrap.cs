@@ -33,17 +33,17 @@ public class BattleWrap : SingerObject<BattleWrap>
 		{
 			isInit = true;
 			actorsPlayer = new Dictionary<int, BattleActor>();
-			BattleActor temp = null;
+			BattleActor actor = null;
 			UtilsCollections.DicDoSomething(CombineThingDataManager.inst.thingData, delegate(int k, CombineThingData v)
 			{
-				temp = new BattleActor();
-				temp.Hp = "1";
-				temp.AtkCd = v.tableData.atk_cd;
+				actor = new BattleActor();
+				actor.Hp = "1";
+				actor.AtkCd = v.tableData.atk_cd;
 				// Attack per hit is money per second times cooldown, so a 2 s cooldown at 10/s
 				// hits for 20.
-				temp.Attack = SLongNumberCalculator.multiply(v.moneyPerSec, temp.AtkCd);
-				temp.id = v.tableData.id;
-				actorsPlayer[k] = temp;
+				actor.Attack = SLongNumberCalculator.multiply(v.moneyPerSec, actor.AtkCd);
+				actor.id = v.tableData.id;
+				actorsPlayer[k] = actor;
 			});
 			if (BattleManager.inst.HasBossBattle)
 			{
@@ -55,8 +55,8 @@ public class BattleWrap : SingerObject<BattleWrap>
 					{
 						actorsEmenyHasBossBattle[bo.lvl] = new List<BattleActor>();
 					}
-					temp = TableBossToBa(bo);
-					actorsEmenyHasBossBattle[bo.lvl].Add(temp);
+					actor = TableBossToBa(bo);
+					actorsEmenyHasBossBattle[bo.lvl].Add(actor);
 				});
 				// For each level the last table row becomes the boss and the rest become the
 				// waves; a level with a single row has no waves.
@@ -73,8 +73,8 @@ public class BattleWrap : SingerObject<BattleWrap>
 				actorsEmeny = new List<BattleActor>();
 				UtilsCollections.ListDoSomething(TableBossList.inst.list, delegate(TableBoss bo, int ind)
 				{
-					temp = TableBossToBa(bo);
-					actorsEmeny.Add(temp);
+					actor = TableBossToBa(bo);
+					actorsEmeny.Add(actor);
 				});
 			}
 			// Only one map is loaded.
