@@ -85,7 +85,7 @@ public class BattleManager : SingerMonoObject<BattleManager>
 	/// <summary>
 	/// Index of the first empty slot, or -1 when the line-up is full or CanChange is set.
 	/// </summary>
-	public int IsFull
+	public int FirstEmptySlot
 	{
 		get
 		{
@@ -311,9 +311,9 @@ public class BattleManager : SingerMonoObject<BattleManager>
 
 	public int GoToBattle(int scene, int ind, int lvl, int battleIndex = -1)
 	{
-		// IsFull doubles as the first empty slot index; -1 means no placement.
-		int isFull = IsFull;
-		if (isFull != -1)
+		// FirstEmptySlot is -1 when no slot can be taken, which means no placement.
+		int emptySlot = FirstEmptySlot;
+		if (emptySlot != -1)
 		{
 			if (IsInBattle(scene, ind))
 			{
@@ -332,7 +332,7 @@ public class BattleManager : SingerMonoObject<BattleManager>
 			fromPool.smallScene = scene;
 			if (battleIndex == -1)
 			{
-				battleIndex = isFull;
+				battleIndex = emptySlot;
 			}
 			fromPool.battleIndex = battleIndex;
 			// Clears any actor already in the target slot so it is pooled and its owner is told.
