@@ -33,17 +33,17 @@ public class BattleWrap : SingerObject<BattleWrap>
 		{
 			isInit = true;
 			actorsPlayer = new Dictionary<int, BattleActor>();
-			BattleActor temp = null;
+			BattleActor actor = null;
 			UtilsCollections.DicDoSomething(CombineThingDataManager.inst.thingData, delegate(int k, CombineThingData v)
 			{
-				temp = new BattleActor();
-				temp.Hp = "1";
-				temp.AtkCd = v.tableData.atk_cd;
+				actor = new BattleActor();
+				actor.Hp = "1";
+				actor.AtkCd = v.tableData.atk_cd;
 				// Attack per hit is money per second times cooldown, so a 2 s cooldown at 10/s
 				// hits for 20.
-				temp.Attack = SLongNumberCalculator.multiply(v.moneyPerSec, temp.AtkCd);
-				temp.id = v.tableData.id;
-				actorsPlayer[k] = temp;
+				actor.Attack = SLongNumberCalculator.multiply(v.moneyPerSec, actor.AtkCd);
+				actor.id = v.tableData.id;
+				actorsPlayer[k] = actor;
 			});
 			if (BattleManager.inst.HasBossBattle)
 			{
@@ -55,16 +55,16 @@ public class BattleWrap : SingerObject<BattleWrap>
 					{
 						actorsEmenyHasBossBattle[bo.lvl] = new List<BattleActor>();
 					}
-					temp = TableBossToBa(bo);
-					actorsEmenyHasBossBattle[bo.lvl].Add(temp);
+					actor = TableBossToBa(bo);
+					actorsEmenyHasBossBattle[bo.lvl].Add(actor);
 				});
 				// For each level the last table row becomes the boss and the rest become the
 				// waves; a level with a single row has no waves.
 				UtilsCollections.DicDoSomething(actorsEmenyHasBossBattle, delegate(int k, List<BattleActor> v)
 				{
-					BattleActor value = v[v.Count - 1];
-					v.Remove(value);
-					actorsBoss[k] = value;
+					BattleActor boss = v[v.Count - 1];
+					v.Remove(boss);
+					actorsBoss[k] = boss;
 				});
 				BattleLvlManager.inst.Init(actorsEmenyHasBossBattle);
 			}
@@ -73,22 +73,22 @@ public class BattleWrap : SingerObject<BattleWrap>
 				actorsEmeny = new List<BattleActor>();
 				UtilsCollections.ListDoSomething(TableBossList.inst.list, delegate(TableBoss bo, int ind)
 				{
-					temp = TableBossToBa(bo);
-					actorsEmeny.Add(temp);
+					actor = TableBossToBa(bo);
+					actorsEmeny.Add(actor);
 				});
 			}
 			// Only one map is loaded.
-			BattleManager.inst.Init(1, game);
+			BattleManager.inst.Init((int)SceneThingManager.BigMapType.Max, game);
 			SceneThingManager.inst.HasBattle = true;
 			SceneThingManager.inst.IsInBattle = delegate(SceneThingManager.BigMapType bmt, SceneThingManager.SmallSceneType sst, int ind)
 			{
-				List<BattleActor> byIndex = UtilsCollections.GetByIndex(BattleManager.inst.figthers, (int)bmt);
-				if (byIndex != null)
+				List<BattleActor> mapFighters = UtilsCollections.GetByIndex(BattleManager.inst.figthers, (int)bmt);
+				if (mapFighters != null)
 				{
-					int num = (int)sst;
-					for (int i = 0; i < byIndex.Count; i++)
+					int scene = (int)sst;
+					for (int i = 0; i < mapFighters.Count; i++)
 					{
-						if (byIndex[i] != null && byIndex[i].smallScene == num && byIndex[i].index == ind)
+						if (mapFighters[i] != null && mapFighters[i].smallScene == scene && mapFighters[i].index == ind)
 						{
 							return true;
 						}
@@ -103,8 +103,8 @@ public class BattleWrap : SingerObject<BattleWrap>
 				if (actorsEmenyHasBossBattle.ContainsKey(lvl))
 				{
 					// This reads the current map's counter, not that of any particular level.
-					int num = BattleManager.inst.curTimes[BattleManager.inst.curBimMap];
-					return num >= actorsEmenyHasBossBattle[lvl].Count;
+					int wave = BattleManager.inst.curTimes[BattleManager.inst.curBimMap];
+					return wave >= actorsEmenyHasBossBattle[lvl].Count;
 				}
 				return false;
 			};
@@ -197,13 +197,13 @@ public class BattleWrap : SingerObject<BattleWrap>
 		BattleActor battleActor = new BattleActor();
 		if (ta != null)
 		{
-			float result = 0f;
+			float hp = 0f;
 			// An unparseable number becomes 0, so that stat becomes zero times the unit.
-			float.TryParse(ta.hp, out result);
-			battleActor.MaxHp = (battleActor.Hp = SLongNumberCalculator.multiply(SLongUnitTransform.inst.GetUnitIntFormat(ta.hp_unit), result));
-			float result2 = 0f;
-			float.TryParse(ta.skill_point, out result2);
-			battleActor.Sp = SLongNumberCalculator.multiply(SLongUnitTransform.inst.GetUnitIntFormat(ta.skill_point_unit), result2);
+			float.TryParse(ta.hp, out hp);
+			battleActor.MaxHp = (battleActor.Hp = SLongNumberCalculator.multiply(SLongUnitTransform.inst.GetUnitIntFormat(ta.hp_unit), hp));
+			float skillPoint = 0f;
+			float.TryParse(ta.skill_point, out skillPoint);
+			battleActor.Sp = SLongNumberCalculator.multiply(SLongUnitTransform.inst.GetUnitIntFormat(ta.skill_point_unit), skillPoint);
 			battleActor.AtkCd = ta.pass_time;
 			battleActor.id = ta.iconID;
 		}
@@ -217,10 +217,10 @@ public class BattleWrap : SingerObject<BattleWrap>
 
 	public int GetEnemyCount(int lvl)
 	{
-		List<BattleActor> byKey = UtilsCollections.GetByKey(actorsEmenyHasBossBattle, lvl);
-		if (byKey != null)
+		List<BattleActor> enemies = UtilsCollections.GetByKey(actorsEmenyHasBossBattle, lvl);
+		if (enemies != null)
 		{
-			return byKey.Count;
+			return enemies.Count;
 		}
 		return 0;
 	}
